@@ -1,0 +1,30 @@
+using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
+
+/// <summary>
+/// Coin and gem cost of one suit upgrade, obscured like the suit stats.
+/// </summary>
+[System.Serializable]
+public struct UpgradeSuitPrice
+{
+	[SerializeField] private ObscuredInt coinPrice;
+	[SerializeField] private ObscuredInt gemPrice;
+
+	public int CoinPrice{
+		get{
+			return (int)coinPrice;
+		}
+		set{
+			coinPrice = value;
+		}
+	}
+
+	public int GemPrice{
+		get{
+			return (int)gemPrice;
+		}
+		set{
+			gemPrice = value;
+		}
+	}
+}
