@@ -80,3 +80,11 @@ public class AnalyticsManager : MonoBehaviour {
         SA_Singleton<AndroidGoogleAnalytics>.Instance.SendEvent("Gameplay", "On Click", label);
     }
 }
+
+/// <summary>
+/// The scenes by their build index.
+/// </summary>
+public enum Scene
+{
+    StartScreen, SelectMap, MainGame, TalentSystem, UpgradeSuit, ScreenBonus, Spin, Shop, Introduction
+}

@@ -11,7 +11,7 @@ public class BonusSomething : MonoBehaviour {
 
     public void TriggerEvent()
     {
-        if(bonusWhat == Bonus.Coin)
+        if(bonusWhat == Bonus.COIN)
         {
             // Coin reward grows with level. For level 7: (7/6+1)*70 = 140, plus 7*10 gives 210,
             // then plus or minus up to 10% gives about 189 to 231.
@@ -36,4 +36,12 @@ public class BonusSomething : MonoBehaviour {
     {
 
     }
+}
+
+/// <summary>
+/// What a pickup or a power-up gives.
+/// </summary>
+public enum Bonus
+{
+    COIN, EXP, HEALTH, DAMAGE, ARMOR, SPEED, CRIT, POWER_UP
 }

@@ -128,3 +128,11 @@ public class BugBoss3 : NemXien
 		StopAllCoroutines();
 	}
 }
+
+/// <summary>
+/// A bug falls first, then runs at the hero, then dies.
+/// </summary>
+public enum BugState
+{
+	FALL, RUN, DIE
+}

@@ -15,3 +15,10 @@ public class EnemyStaffManager : ScriptableObject {
     [Header("Cung thủ")]
     public EnemyStaff creep5;
 }
+
+/// <summary>
+/// The stats of one creep type.
+/// </summary>
+[System.Serializable]
+public class EnemyStaff {
+}

@@ -703,3 +703,13 @@ public class GameController : MonoBehaviour
         catch { }
     }
 }
+
+/// <summary>
+/// An item a dead enemy may drop, with its drop rate in percent.
+/// </summary>
+[Serializable]
+public class ItemRate
+{
+    public GameObject itemType;
+    public int dropRate;
+}

@@ -341,3 +341,23 @@ public class GameData : ScriptableObject
         set { PlayerPrefs.SetInt("onlineTimer", value); onlineTimer = value; }
     }
 }
+
+/// <summary>
+/// An online-time milestone: the seconds to wait for it and the gifts it pays.
+/// </summary>
+[Serializable]
+public class OnlineGift
+{
+    public int milestoneBonus;
+    public List<Gift> onlineGift = new List<Gift>();
+}
+
+/// <summary>
+/// One gift of a milestone.
+/// </summary>
+[Serializable]
+public class Gift
+{
+    public SpinReward type;
+    public int value;
+}

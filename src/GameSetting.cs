@@ -140,3 +140,16 @@ public class GameSetting : ScriptableObject
     }
 
 }
+
+/// <summary>
+/// The start-of-game boosters; the names are part of their saved keys.
+/// </summary>
+public enum BoosterType
+{
+    DAMAGE, HEALTH, ARMOR, SPEED
+}
+
+public enum Setting
+{
+    SOUND, MUSIC, VIBRATE
+}

@@ -186,3 +186,19 @@ public class QuestElement
 		}
 	}
 }
+
+/// <summary>
+/// What a quest counts.
+/// </summary>
+public enum QuestType
+{
+	KILLCREEP, KILLBOSS, UPLEVEL, USESPIN, UPGRADEHERO, LEARNSKILL
+}
+
+/// <summary>
+/// What a finished quest pays.
+/// </summary>
+public enum RewardType
+{
+	GEM, COIN, EXP, SWORD
+}

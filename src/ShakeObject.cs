@@ -50,3 +50,8 @@ public class ShakeObject : MonoBehaviour
 		iTween.ShakePosition (gameObject, Vector3.up * 0.08f, 0.4f);
 	}
 }
+
+public enum ShakeType
+{
+	ROTATION, POSITION, BOTH
+}

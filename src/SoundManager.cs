@@ -478,3 +478,21 @@ public class SoundManager : MonoBehaviour
 		asEnemySounds[33].Play();
 	}
 }
+
+/// <summary>
+/// Indexes asGameplayEffect: 0 is the win sound.
+/// </summary>
+public enum GameplaySoundEffect
+{
+	WIN = 0,
+	LOSE = 1
+}
+
+/// <summary>
+/// Indexes asMenuEffect.
+/// </summary>
+public enum MenuSoundEffect
+{
+	CLICK,
+	BUYPOWERUP
+}

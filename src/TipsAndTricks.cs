@@ -9,3 +9,12 @@ public class TipsAndTricks : ScriptableObject
 {
 	public List<HuongDan> listTipsAndTricks = new List<HuongDan>();
 }
+
+/// <summary>
+/// One tip shown on the loading screen.
+/// </summary>
+[System.Serializable]
+public class HuongDan
+{
+	public string tipContent;
+}

@@ -28,3 +28,23 @@ public class WaveManager : ScriptableObject {
 	public List<BossInvokerData> bossInvokeInfo;
 
 }
+
+/// <summary>
+/// One enemy of a wave: its spawn delay, its level and its type (0 to 4).
+/// </summary>
+[System.Serializable]
+public class Unit {
+	public float delay;
+	public int level;
+	public int enemyID;
+}
+
+/// <summary>
+/// Brings boss number type into the level when wave invokeAtWave starts.
+/// </summary>
+[System.Serializable]
+public class BossInvokerData {
+	public int invokeAtWave;
+	public int type;
+	public int delay;
+}

@@ -218,3 +218,17 @@ namespace Tutorial
 
     }
 }
+
+namespace Tutorial
+{
+    /// <summary>
+    /// The speeds of a training creep while chasing, hit and knocked off.
+    /// </summary>
+    [System.Serializable]
+    public class EnemyMovementSpeed
+    {
+        public float chase;
+        public float hit;
+        public float knockOff;
+    }
+}

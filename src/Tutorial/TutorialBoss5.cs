@@ -60,3 +60,19 @@ namespace Tutorial
         }
     }
 }
+
+namespace Tutorial
+{
+    /// <summary>
+    /// The speeds of a tutorial character in each of its moves.
+    /// </summary>
+    [System.Serializable]
+    public class MovementSpeed
+    {
+        public float move;
+        public float attack;
+        public float hit;
+        public float die;
+        public float jump;
+    }
+}
