@@ -103,6 +103,18 @@ namespace UnityEngine
             foreach (var f in SerializedFields.Of(src.GetType())) f.SetValue(dst, Copy(f.GetValue(src), map));
         }
 
+        /// <summary>A listener written as a lambda (a persistent call with an argument in Unity) gets its captured objects pointed at the copies.</summary>
+        static object CopyClosure(object closure, Dictionary<Object, Object> map)
+        {
+            var copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(closure.GetType());
+            foreach (var f in closure.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                object v = f.GetValue(closure);
+                f.SetValue(copy, v is Object o && map.TryGetValue(o, out var c) ? c : v);
+            }
+            return copy;
+        }
+
         static object Copy(object v, Dictionary<Object, Object> map)
         {
             if (v == null) return null;
@@ -112,7 +124,9 @@ namespace UnityEngine
             if (v is Delegate d)
             {
                 var parts = d.GetInvocationList().Select(p =>
-                    p.Target is Object t && map.TryGetValue(t, out var nt) ? Delegate.CreateDelegate(p.GetType(), nt, p.Method) : p);
+                    p.Target is Object t ? (map.TryGetValue(t, out var nt) ? Delegate.CreateDelegate(p.GetType(), nt, p.Method) : p)
+                    : p.Target != null && p.Target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)
+                        ? Delegate.CreateDelegate(p.GetType(), CopyClosure(p.Target, map), p.Method) : p);
                 return Delegate.Combine(parts.ToArray());
             }
             if (v is Array arr)

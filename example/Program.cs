@@ -1,0 +1,102 @@
+using System;
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+
+/// <summary>
+/// Plays one level as a player would: loads the data, builds scene 2, walks toward the nearest
+/// enemy and taps attack, and prints the waves, the kills, the hero's health and the result.
+/// Usage: dotnet run --project example -- LEVEL
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        int level = args.Length > 0 ? int.Parse(args[0]) : 1;
+        UnityEngine.Debug.ToConsole = false;
+        Engine.Reset();
+        var assets = GameAssets.Load();
+        assets.gameData.selectedLevel = level;
+        GameplayScene.Register(assets);
+        Engine.LoadScene(2);
+        var scene = GameplayScene.Current;
+        var gc = scene.gameController;
+        Console.WriteLine("Level " + level + ": " + assets.levelData.listLevelData[level - 1].mapName + ", " + gc.waveCount + " waves");
+
+        int wave = 0;
+        gc.invokeNewWaveEvent.AddListener(() => Console.WriteLine("Wave " + (++wave) + ": " + gc.CurrentWave.listUnits.Count + " enemies"));
+        string kills = null;
+        int health = -1;
+        var player = new Player(scene.hero);
+        bool over = Engine.RunUntil(() =>
+        {
+            player.Play();
+            if (gc.textCreepCounter.text != kills) Console.WriteLine("Kills " + (kills = gc.textCreepCounter.text));
+            if (scene.playerHealth.CurrentHealth != health) Console.WriteLine("Hero health " + (health = scene.playerHealth.CurrentHealth));
+            return scene.winPanel.activeSelf || scene.losePanel.activeSelf;
+        }, 600f);
+        Engine.Run(3f);
+        foreach (var e in Engine.Errors.Take(5)) Console.WriteLine("Error: " + e);
+        if (!over) { Console.WriteLine("The level did not end in 600 s"); return 1; }
+        if (scene.winPanel.activeSelf)
+        {
+            Console.WriteLine("Result: win, coins " + gc.textCoinEarnedWin.text + " (bonus " + gc.textCoinBonus.text + "), exp " + gc.textExpEarnedWin.text + " (bonus " + gc.textExpBonus.text + "), " + gc.textLevelWin.text);
+        }
+        else
+        {
+            Console.WriteLine("Result: lose, coins " + gc.textCoinEarnedLose.text + ", exp " + gc.textExpEarnedLose.text + ", " + gc.textLevelLose.text);
+        }
+        Console.WriteLine("Level " + level + " marked won: " + ObscuredPrefs.GetBool("WonLevel" + level));
+        Console.WriteLine("Total coins " + assets.gameData.TotalCoin + ", creeps killed in all " + assets.questData.CreepKilledNumber);
+        Prefs.Reload();
+        return 0;
+    }
+}
+
+/// <summary>
+/// Plays as a thumb on the buttons would: walks toward the nearest living enemy, turns to it, and
+/// taps attack while it is in reach.
+/// </summary>
+public class Player
+{
+    readonly HeroController hero;
+    float nextTap;
+    int holding;
+
+    public Player(HeroController hero) { this.hero = hero; }
+
+    public static Transform NearestEnemy(Vector3 from)
+    {
+        var enemies = UnityEngine.Object.FindObjectsOfType<AIController>().Where(e => e.isActiveAndEnabled && e.aiState != AIState.DIE).Select(e => e.transform)
+            .Concat(UnityEngine.Object.FindObjectsOfType<AICreep3>().Where(e => e.isActiveAndEnabled && e.aiState != AIState.DIE).Select(e => e.transform))
+            .Concat(UnityEngine.Object.FindObjectsOfType<AICreep4>().Where(e => e.isActiveAndEnabled && e.aiState != AIState.DIE).Select(e => e.transform))
+            .Concat(UnityEngine.Object.FindObjectsOfType<BossController>().Where(e => e.isActiveAndEnabled).Select(e => e.transform))
+            .Where(t => Mathf.Abs(t.position.x) < 10.5f);
+        return enemies.OrderBy(t => Mathf.Abs(t.position.x - from.x)).FirstOrDefault();
+    }
+
+    public void Play()
+    {
+        if (!hero || hero.GetComponent<HeroAppear>()) return;
+        var target = NearestEnemy(hero.transform.position);
+        float dx = target ? target.position.x - hero.transform.position.x : 0f;
+        int side = dx < 0 ? -1 : 1;
+        bool facing = Mathf.Sign(hero.transform.localScale.x) == side;
+        if (target && (Mathf.Abs(dx) > 1.5f || !facing))
+        {
+            if (holding != side)
+            {
+                if (holding != 0) hero.PointerUp();
+                if (side < 0) hero.PointerDownLeft(); else hero.PointerDownRight();
+                holding = side;
+            }
+            if (Mathf.Abs(dx) > 1.5f) return;
+        }
+        if (holding != 0) { hero.PointerUp(); holding = 0; }
+        if (target && Time.time >= nextTap)
+        {
+            hero.Attack();
+            nextTap = Time.time + 0.12f;
+        }
+    }
+}
