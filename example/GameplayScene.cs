@@ -296,7 +296,7 @@ public class GameplayScene
         Add<SkeletonAnimator>(go);
         var ai = Add<AIController>(go, c => Stats(c, block ? 2f : 2.6f));
         ai.enemyHit = Go("Enemy Hit", go.transform, false);
-        var damage = AttackZone(ai.enemyHit, 1.4f, 1f, 0.9f, 10);
+        var damage = AttackZone(ai.enemyHit, 1.4f, 1f, 0.9f, 8);
         Set(ai, "enableEvent", Ev(ai.SetAttackRangeMaxBaseOnLevel, damage.GetDamageValueOnEnable));
         Health(go, 40, 3, block, ai.AnimationHitEvent, ai.AnimationDieEvent, ai.UnityBlockEvent).GetComponent<GuaranteeEnemyDie>().aiController = ai;
         return go;
@@ -313,7 +313,7 @@ public class GameplayScene
         ai.enemyHit = Go("Unused Hit", go.transform, false);
         var arrowGo = Go("Arrow", root.transform, false);
         Add<SpriteRenderer>(arrowGo);
-        var damage = AttackZone(arrowGo, 0.6f, 0.3f, 0f, 8);
+        var damage = AttackZone(arrowGo, 0.6f, 0.3f, 0f, 6);
         var arrow = Add<ArrowCreep5>(arrowGo, r =>
         {
             r.creep5 = go.transform; r.root = root.transform; r.speedX0 = 8f; r.speedY0 = 6f; r.gravity = -30f;
@@ -339,7 +339,7 @@ public class GameplayScene
         var boom = Go("Boom", root.transform, false);
         Animator(boom, "WitchBoom");
         Add<BoomCreep3>(boom);
-        var damage = AttackZone(boom, 1.2f, 1.2f, 0f, 12);
+        var damage = AttackZone(boom, 1.2f, 1.2f, 0f, 8);
         Set(ai, "attackEvent", Ev(() => boom.SetActive(true)));
         Set(ai, "enableEvent", Ev(damage.GetDamageValueOnEnable));
         Health(go, 35, 3, false, ai.AnimationHitEvent, ai.AnimationDieEvent, ai.UnityBlockEvent).GetComponent<GuaranteeEnemyDie>().aiCreep3 = ai;
@@ -357,7 +357,7 @@ public class GameplayScene
             c.moveSpeed = 1.5f; c.attackMoveSpeed = 1f; c.backwardMoveSpeed = 1f; c.hitMoveSpeed = 0.5f; c.knockOffMoveSpeed = 3f;
         });
         ai.enemyHit = Go("Enemy Hit", go.transform, false);
-        var damage = AttackZone(ai.enemyHit, 1.6f, 1.2f, 1f, 15);
+        var damage = AttackZone(ai.enemyHit, 1.6f, 1.2f, 1f, 12);
         Set(ai, "enableEvent", Ev(damage.GetDamageValueOnEnable));
         Health(go, 70, 4, true, ai.AnimationHitEvent, ai.AnimationDieEvent, ai.UnityBlockEvent).GetComponent<GuaranteeEnemyDie>().aiCreep4 = ai;
         return go;

@@ -20,13 +20,13 @@ public class ClockwiseEffect : MonoBehaviour
 		// A nonzero fill means a cooldown is already running, so it is restarted and the icon is
 		// not added to the list again.
 		if (iCover.fillAmount != 0) {
-			iTween.Stop(gameObject);
+			DOTween.Kill(iCover);
 		} else {
 			groupPowerUpIconManager.AddIconIntoList(icon);
 		}
 
 		// The fill goes from 0 to 1 over the given seconds, and the icon is removed at the end.
-		DOTween.To(()=> 0f , ((x) => iCover.fillAmount = x),1f,duration).OnComplete(OnCompleteCoverEffect);
+		DOTween.To(()=> 0f , ((x) => iCover.fillAmount = x),1f,duration).SetTarget(iCover).OnComplete(OnCompleteCoverEffect);
 	}
 
 	void ShowCoverEffect (float value)

@@ -445,7 +445,7 @@ public class GameController : MonoBehaviour
         else
         {
             loseEvent.Invoke();
-            expBarWin.fillAmount = HeroController.instance.playerExpBar.fillAmount;
+            expBarLose.fillAmount = HeroController.instance.playerExpBar.fillAmount;
             soundManager.MakeGameplayEffectSound(GameplaySoundEffect.LOSE);
         }
     }

@@ -858,7 +858,7 @@ public class HeroController : MonoBehaviour
 
     /// <summary>
     /// This is the immediate level-up path. Unlike the coroutine, it does not refill health or
-    /// raise levelUpEvent, and it zeroes only the local exp copy.
+    /// raise levelUpEvent; the leftover exp and the next level's threshold carry on.
     /// </summary>
     public void BonusExp(int bonusValue)                                                        //Add exp, lên level, gọi trong BonusExp
     {
@@ -866,8 +866,9 @@ public class HeroController : MonoBehaviour
         CurrentExp += bonusValue;
         if (heroStaff.CurrentExp >= levelExp)
         {
-            CurrentExp = 0;
             heroStaff.EditStaffOnLevelUp();
+            levelExp = heroStaff.LevelExp;
+            CurrentExp = heroStaff.CurrentExp;
             textLevel.text = heroStaff.Level.ToString();
             GameController.instance.textLevelWin.text = "Lv. " + textLevel.text;
             GameController.instance.imageLevelUp.SetActive(true);
@@ -892,7 +893,7 @@ public class HeroController : MonoBehaviour
                 damageBoost.SetActive(true);
                 // Each buff is removed by subtracting the stored value after the wait. A second
                 // pickup of the same type overwrites the stored value while the first coroutine is
-                // still waiting, so both removals use the newer amount.
+                // still waiting; the speed bonus keeps its own amount, since a capped one differs.
                 yield return new WaitForSeconds(duration);
                 bonusDamage = false;
                 Damage -= bonusDamageValue;
@@ -923,10 +924,11 @@ public class HeroController : MonoBehaviour
                     bonusSpeedValue -= MoveSpeed - 7f;
                     MoveSpeed = 7f;
                 }
+                float speedApplied = bonusSpeedValue;
                 speedBoost.SetActive(true);
                 yield return new WaitForSeconds(duration);
                 bonusSpeed = false;
-                MoveSpeed -= bonusSpeedValue;
+                MoveSpeed -= speedApplied;
                 break;
 
             case Bonus.CRIT:
