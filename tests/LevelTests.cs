@@ -78,8 +78,8 @@ public class LevelTests : GameTest
             return scene.losePanel.activeSelf;
         }, 120f));
 
-        // Each creep hit deals 10 + (level 1 + creep level 1 + 1) * 2 = 16, less the armour of 2.
-        Assert.Equal(new[] { 40, 26, 12, -2 }, hits.Take(4));
+        // Each soldier hit deals 8 + (level 1 + creep level 1 + 1) * 2 = 14, less the armour of 4.
+        Assert.Equal(new[] { 40, 30, 20, 10, 0 }, hits.Take(5));
         Assert.Equal(0.25f, gc.expBarLose.fillAmount, 3);
         Assert.Equal(0f, gc.expBarWin.fillAmount);
         Engine.Run(1f);
