@@ -8,7 +8,7 @@ using static SceneKit;
 /// enemy prefabs, item prefabs and text pools, the hero with its hit zones, skills and HUD, the
 /// slow motion and the win and lose popups, all wired through their fields and events.
 /// </summary>
-public class GameplayScene
+public partial class GameplayScene
 {
     public GameController gameController;
     public HeroController hero;
@@ -41,7 +41,7 @@ public class GameplayScene
         gc.levelData = a.levelData;
         gc.soundManager = sound;
         gc.enemy = new[] { Soldier("Soldier", "Soldier", true), Soldier("Assassin", "Assassin", false), Witch(), Brute(), Archer() };
-        gc.listBoss = new GameObject[5];
+        gc.listBoss = new[] { Boss1(), Boss2(), Boss3(), Boss4(), Boss5() };
         var effects = Go("Text Effects").transform;
         gc.textNormalHitEffect = Pool(effects, "Hit Text", 6);
         gc.textCritHitEffect = Pool(effects, "Crit Text", 4);
@@ -278,7 +278,7 @@ public class GameplayScene
     static ChangeHeroHealthEvent AttackZone(GameObject go, float w, float h, float x, int baseDamage)
     {
         Box(go, EnemyHit, w, h, x);
-        var damage = Add<ChangeHeroHealthEvent>(go, c => { c.baseDamage = baseDamage; c.multiple = 2; });
+        var damage = Add<ChangeHeroHealthEvent>(go, c => { c.baseDamage = baseDamage; c.multiple = 3; });
         Add<OnTriggerEnterEvents>(go, e => e.onTriggerEnterEvens = new[] { Ev(damage.TriggerEvent) });
         return damage;
     }
@@ -296,9 +296,9 @@ public class GameplayScene
         Add<SkeletonAnimator>(go);
         var ai = Add<AIController>(go, c => Stats(c, block ? 2f : 2.6f));
         ai.enemyHit = Go("Enemy Hit", go.transform, false);
-        var damage = AttackZone(ai.enemyHit, 1.4f, 1f, 0.9f, 8);
+        var damage = AttackZone(ai.enemyHit, 1.4f, 1f, 0.9f, 20);
         Set(ai, "enableEvent", Ev(ai.SetAttackRangeMaxBaseOnLevel, damage.GetDamageValueOnEnable));
-        Health(go, 40, 3, block, ai.AnimationHitEvent, ai.AnimationDieEvent, ai.UnityBlockEvent).GetComponent<GuaranteeEnemyDie>().aiController = ai;
+        Health(go, 120, 4, block, ai.AnimationHitEvent, ai.AnimationDieEvent, ai.UnityBlockEvent).GetComponent<GuaranteeEnemyDie>().aiController = ai;
         return go;
     }
 
@@ -313,7 +313,7 @@ public class GameplayScene
         ai.enemyHit = Go("Unused Hit", go.transform, false);
         var arrowGo = Go("Arrow", root.transform, false);
         Add<SpriteRenderer>(arrowGo);
-        var damage = AttackZone(arrowGo, 0.6f, 0.3f, 0f, 6);
+        var damage = AttackZone(arrowGo, 0.6f, 0.3f, 0f, 15);
         var arrow = Add<ArrowCreep5>(arrowGo, r =>
         {
             r.creep5 = go.transform; r.root = root.transform; r.speedX0 = 8f; r.speedY0 = 6f; r.gravity = -30f;
@@ -321,7 +321,7 @@ public class GameplayScene
         });
         Set(ai, "fireArrow", Ev(arrow.EnableArrow));
         Set(ai, "enableEvent", Ev(ai.SetAttackRangeMaxBaseOnLevel, damage.GetDamageValueOnEnable, arrow.SetArrowSprite, arrow.SetGravityBaseOnLevel));
-        Health(go, 30, 3, false, ai.AnimationHitEvent, ai.AnimationDieEvent, ai.UnityBlockEvent).GetComponent<GuaranteeEnemyDie>().aiController = ai;
+        Health(go, 90, 3, false, ai.AnimationHitEvent, ai.AnimationDieEvent, ai.UnityBlockEvent).GetComponent<GuaranteeEnemyDie>().aiController = ai;
         return root;
     }
 
@@ -339,10 +339,10 @@ public class GameplayScene
         var boom = Go("Boom", root.transform, false);
         Animator(boom, "WitchBoom");
         Add<BoomCreep3>(boom);
-        var damage = AttackZone(boom, 1.2f, 1.2f, 0f, 8);
+        var damage = AttackZone(boom, 1.2f, 1.2f, 0f, 20);
         Set(ai, "attackEvent", Ev(() => boom.SetActive(true)));
         Set(ai, "enableEvent", Ev(damage.GetDamageValueOnEnable));
-        Health(go, 35, 3, false, ai.AnimationHitEvent, ai.AnimationDieEvent, ai.UnityBlockEvent).GetComponent<GuaranteeEnemyDie>().aiCreep3 = ai;
+        Health(go, 100, 3, false, ai.AnimationHitEvent, ai.AnimationDieEvent, ai.UnityBlockEvent).GetComponent<GuaranteeEnemyDie>().aiCreep3 = ai;
         return root;
     }
 
@@ -357,9 +357,9 @@ public class GameplayScene
             c.moveSpeed = 1.5f; c.attackMoveSpeed = 1f; c.backwardMoveSpeed = 1f; c.hitMoveSpeed = 0.5f; c.knockOffMoveSpeed = 3f;
         });
         ai.enemyHit = Go("Enemy Hit", go.transform, false);
-        var damage = AttackZone(ai.enemyHit, 1.6f, 1.2f, 1f, 12);
+        var damage = AttackZone(ai.enemyHit, 1.6f, 1.2f, 1f, 30);
         Set(ai, "enableEvent", Ev(damage.GetDamageValueOnEnable));
-        Health(go, 70, 4, true, ai.AnimationHitEvent, ai.AnimationDieEvent, ai.UnityBlockEvent).GetComponent<GuaranteeEnemyDie>().aiCreep4 = ai;
+        Health(go, 200, 5, true, ai.AnimationHitEvent, ai.AnimationDieEvent, ai.UnityBlockEvent).GetComponent<GuaranteeEnemyDie>().aiCreep4 = ai;
         return go;
     }
 }

@@ -15,8 +15,13 @@ public static class Program
         int level = args.Length > 0 ? int.Parse(args[0]) : 1;
         UnityEngine.Debug.ToConsole = false;
         Engine.Reset();
+        UnityEngine.Random.InitState(level);
         var assets = GameAssets.Load();
         assets.gameData.selectedLevel = level;
+        // A player reaches a map with a hero grown on the earlier ones, a hero level for each map
+        // level, raised with the game's own level-up (the select map's exp gift).
+        while (assets.heroStaff.Level < Math.Min(level, 25)) assets.heroStaff.UpLevel();
+        Console.WriteLine("Hero level " + assets.heroStaff.Level + ", damage " + assets.heroStaff.Damage + ", health " + assets.heroStaff.MaxHealth);
         GameplayScene.Register(assets);
         Engine.LoadScene(2);
         var scene = GameplayScene.Current;
@@ -28,9 +33,25 @@ public static class Program
         string kills = null;
         int health = -1;
         var player = new Player(scene.hero);
+        BossController boss = null;
+        string bossState = null;
+        int bossHealth = -1;
+        bool warned = false;
         bool over = Engine.RunUntil(() =>
         {
             player.Play();
+            if (!warned && (warned = gc.bossWarnImage.enabled)) Console.WriteLine("Boss warning!");
+            if (!boss) boss = UnityEngine.Object.FindObjectOfType<BossController>();
+            if (boss)
+            {
+                if (bossState == null) Console.WriteLine("Boss appears: " + boss.name + " (" + boss.GetType().Name + ")");
+                string state = boss.GetComponent<Animator>().CurrentState;
+                if (state == "Appear" && bossState != state) Console.WriteLine("Boss " + gc.bossName.text + " walks in");
+                if (state != bossState && (bossState = state).StartsWith("Atk")) Console.WriteLine("Boss attack " + state.Substring(3));
+                int h = boss.GetComponent<EnemyHealth>().currentHealth;
+                if (h != bossHealth && (bossHealth < 0 || h <= 0 || bossHealth - h >= 500 || h > bossHealth))
+                    Console.WriteLine("Boss health " + (bossHealth = h) + " (bar " + gc.bossHealthBar.fillAmount.ToString("0.00") + ")");
+            }
             if (gc.textCreepCounter.text != kills) Console.WriteLine("Kills " + (kills = gc.textCreepCounter.text));
             if (scene.playerHealth.CurrentHealth != health) Console.WriteLine("Hero health " + (health = scene.playerHealth.CurrentHealth));
             return scene.winPanel.activeSelf || scene.losePanel.activeSelf;
@@ -48,6 +69,11 @@ public static class Program
         }
         Console.WriteLine("Level " + level + " marked won: " + ObscuredPrefs.GetBool("WonLevel" + level));
         Console.WriteLine("Total coins " + assets.gameData.TotalCoin + ", creeps killed in all " + assets.questData.CreepKilledNumber);
+        if (level % 6 == 0)
+        {
+            int quest = new[] { 5, 7, 12, 15, 21 }[level / 6 - 1];
+            Console.WriteLine("Boss quest " + quest + " (" + assets.questData.listQuest[quest].content + ") finished: " + assets.questData.listQuest[quest].Finished);
+        }
         Prefs.Reload();
         return 0;
     }
@@ -71,7 +97,7 @@ public class Player
             .Concat(UnityEngine.Object.FindObjectsOfType<AICreep3>().Where(e => e.isActiveAndEnabled && e.aiState != AIState.DIE).Select(e => e.transform))
             .Concat(UnityEngine.Object.FindObjectsOfType<AICreep4>().Where(e => e.isActiveAndEnabled && e.aiState != AIState.DIE).Select(e => e.transform))
             .Concat(UnityEngine.Object.FindObjectsOfType<BossController>().Where(e => e.isActiveAndEnabled).Select(e => e.transform))
-            .Where(t => Mathf.Abs(t.position.x) < 10.5f);
+            .Where(t => Mathf.Abs(t.position.x) <= 11f);
         return enemies.OrderBy(t => Mathf.Abs(t.position.x - from.x)).FirstOrDefault();
     }
 
@@ -84,7 +110,7 @@ public class Player
         bool facing = Mathf.Sign(hero.transform.localScale.x) == side;
         if (target && (Mathf.Abs(dx) > 1.5f || !facing))
         {
-            if (holding != side)
+            if (holding != side || hero.playerState == PlayerState.IDLE)
             {
                 if (holding != 0) hero.PointerUp();
                 if (side < 0) hero.PointerDownLeft(); else hero.PointerDownRight();

@@ -371,10 +371,10 @@ public class AICreep3 : MonoBehaviour
 	{
 		yield return new WaitForSeconds(10);
 
-		while (true)
+		while (aiState != AIState.DIE)
 		{
-			// Overrides any current state, including HIT or DIE, every delayBuff.x to delayBuff.y
-			// seconds.
+			// Overrides any current state but death, including HIT, every delayBuff.x to
+			// delayBuff.y seconds.
 			aiState = AIState.EMPTY;
 			anim.SetTrigger(HashIDs.hashID.BUFFHEALTH);
 			yield return new WaitForSeconds(Random.Range(delayBuff.x, delayBuff.y));

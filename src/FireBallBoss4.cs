@@ -17,6 +17,7 @@ public class FireBallBoss4 : NemXien
 	protected override void Update()
 	{
 		base.Update();
+		RotateToPath();
 	}
 
 	private void RotateToPath()

@@ -16,6 +16,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         UnityEngine.Debug.ToConsole = false;
+        UnityEngine.Random.InitState(7);
         Engine.Reset(prefsFolder);
     }
 

@@ -68,9 +68,9 @@ public class LevelTests : GameTest
     [Fact]
     public void CreepHitsThroughArmourKillTheHeroAndTheLoseScreenShowsHisExp()
     {
-        Load(1, a => { a.heroStaff.MaxHealth = 40; a.heroStaff.CurrentExp = 100; });
+        Load(1, a => { a.heroStaff.MaxHealth = 69; a.heroStaff.CurrentExp = 100; });
         var health = scene.playerHealth;
-        Assert.Equal(40, health.CurrentHealth);
+        Assert.Equal(69, health.CurrentHealth);
         var hits = new System.Collections.Generic.List<int>();
         Assert.True(Engine.RunUntil(() =>
         {
@@ -78,8 +78,8 @@ public class LevelTests : GameTest
             return scene.losePanel.activeSelf;
         }, 120f));
 
-        // Each soldier hit deals 8 + (level 1 + creep level 1 + 1) * 2 = 14, less the armour of 4.
-        Assert.Equal(new[] { 40, 30, 20, 10, 0 }, hits.Take(5));
+        // Each soldier hit deals 20 + (level 1 + creep level 1 + 1) * 3 = 29, less the armour of 6.
+        Assert.Equal(new[] { 69, 46, 23, 0 }, hits.Take(4));
         Assert.Equal(0.25f, gc.expBarLose.fillAmount, 3);
         Assert.Equal(0f, gc.expBarWin.fillAmount);
         Engine.Run(1f);
@@ -95,7 +95,7 @@ public class LevelTests : GameTest
         var blocker = EnemyInFront(h => h.blockChance = 100);
         var health = blocker.GetComponent<EnemyHealth>();
         int full = health.currentHealth;
-        Assert.Equal(40 + 1 * 3 * 2, full);
+        Assert.Equal(120 + 1 * 4 * 2, full);
         hero.AlternativeDamage = 10;
         Swing();
         Assert.Equal(full, health.currentHealth);
