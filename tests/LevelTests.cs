@@ -198,4 +198,17 @@ public class LevelTests : GameTest
         Assert.Equal(1550, assets.heroStaff.CurrentExp);
         Assert.Equal(1550, hero.CurrentExp);
     }
+
+    [Fact]
+    public void ADeadWitchStaysDeadWhenHerBuffComesDue()
+    {
+        Load(5);
+        GameController.theNextEnemyLevel = 1;
+        var witch = UnityEngine.Object.Instantiate(gc.enemy[2]).GetComponentInChildren<AICreep3>();
+        Engine.Run(9.9f);
+        witch.AnimationDieEvent();
+        Engine.Run(0.5f);
+        Assert.Equal(AIState.DIE, witch.aiState);
+        Assert.Equal("Die", witch.GetComponent<Animator>().CurrentState);
+    }
 }
