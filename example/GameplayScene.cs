@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static SceneKit;
@@ -93,6 +94,16 @@ public partial class GameplayScene
         slowMotion.enabled = false;
         Set(slowMotion, "doneSlowMotionEvent", Ev(gc.DoneSlowMotion));
         gc.slowMotionEvent.AddListener(slowMotion.TriggerSlowMotionEffect);
+
+        // The boosters chosen before the level show on the HUD as it starts.
+        var boosters = Ui("Boosters In Use", canvas.transform);
+        var marks = new[] { "Damage", "Health", "Armor", "Speed" }.Select(n => Ui(n, boosters.transform, false)).ToArray();
+        var powerUps = Add<CanvasPowerUps>(boosters, c => c.getBoughtPowers = s.hero.GetComponent<GetBoughtPowers>());
+        Set(powerUps, "startGameEvent", Ev(() =>
+        {
+            marks[0].SetActive(a.gameData.damageBoosterOnStart.InUse); marks[1].SetActive(a.gameData.healthBoosterOnStart.InUse);
+            marks[2].SetActive(a.gameData.armorBoosterOnStart.InUse); marks[3].SetActive(a.gameData.speedBoosterOnStart.InUse);
+        }));
 
         var settings = Ui("Settings", pause.transform);
         Add<GameplayEffectManager>(Go("Gameplay Effects"), g =>

@@ -18,8 +18,7 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
         static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
         static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
-        static List<MonoBehaviour> deferred = new List<MonoBehaviour>();
-        static int deferDepth;
+        static readonly Stack<List<MonoBehaviour>> deferred = new Stack<List<MonoBehaviour>>();
         static readonly System.Collections.Concurrent.ConcurrentQueue<Action> mainThread = new System.Collections.Concurrent.ConcurrentQueue<Action>();
         /// <summary>Runs the action on the engine's main loop at the next frame (for callbacks from other threads).</summary>
         public static void OnMainThread(Action action) { mainThread.Enqueue(action); }
@@ -47,7 +46,7 @@ namespace UnityEngine
             foreach (var go in objects.ToArray()) go.destroyed = true;
             foreach (var c in components) c.destroyed = true;
             objects.Clear(); components.Clear(); destroyQueue.Clear(); builders.Clear(); contacts.Clear();
-            deferred = new List<MonoBehaviour>(); deferDepth = 0; pendingScene = null; fixedAccum = 0;
+            deferred.Clear(); pendingScene = null; fixedAccum = 0;
             keysDown.Clear(); keysPressed.Clear(); Errors.Clear();
             QuitRequested = false; MakingAsset = false;
             Time.Reset(); Application.loadedLevelIndex = 0; Screen.width = 1280; Screen.height = 720;
@@ -69,7 +68,7 @@ namespace UnityEngine
         {
             components.Add(c);
             if (!(c is MonoBehaviour mb)) return;
-            if (deferDepth > 0) { mb.pendingAwake = true; deferred.Add(mb); return; }
+            if (deferred.Count > 0) { mb.pendingAwake = true; deferred.Peek().Add(mb); return; }
             if (mb.gameObject.activeInHierarchy) Wake(mb);
         }
 
@@ -87,12 +86,11 @@ namespace UnityEngine
             if (mb.enabledCalled) { mb.enabledCalled = false; Messages.Call(mb, "OnDisable", null, false); }
         }
 
-        /// <summary>Holds Awake/OnEnable of new components until the outermost EndDefer (as a scene load or Instantiate does).</summary>
-        internal static void BeginDefer() { deferDepth++; }
+        /// <summary>Holds Awake/OnEnable of the components made in this scope until its EndDefer (as a scene load or Instantiate does).</summary>
+        internal static void BeginDefer() { deferred.Push(new List<MonoBehaviour>()); }
         internal static void EndDefer()
         {
-            if (--deferDepth > 0) return;
-            var list = deferred; deferred = new List<MonoBehaviour>();
+            var list = deferred.Pop();
             foreach (var mb in list) mb.pendingAwake = false;
             foreach (var mb in list) if (!mb.destroyed && mb.gameObject.activeInHierarchy) Wake(mb);
         }
