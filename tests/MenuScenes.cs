@@ -121,4 +121,115 @@ public static class MenuScenes
             h.textTotalCoin = Text("Coins", canvas); h.textTotalGem = Text("Gems", canvas); h.textCurrentSword = Text("Swords", canvas);
         });
     }
+
+    public static SkillSystemController Skills(GameAssets a)
+    {
+        MainCamera();
+        var sound = SoundManager(a);
+        var canvas = Ui("Canvas").transform;
+        return Add<SkillSystemController>(Go("Skill System"), k =>
+        {
+            k.heroStaff = a.heroStaff; k.gameData = a.gameData; k.questData = a.questData; k.skillInfo = a.skillInfo; k.soundManager = sound;
+            k.textSkillName = Text("Name", canvas); k.textSkillInfo = Text("Info", canvas); k.textSkillStaff = Text("Bonus", canvas);
+            k.textUpgradePrice = Text("Price", canvas); k.btnUpgrade = Ui("Upgrade", canvas); k.textCondition = Text("Condition", canvas);
+            k.upgradeCover = Ui("Upgrade Cover", canvas);
+            k.textTotalCoin = Text("Coins", canvas); k.textTotalGem = Text("Gems", canvas); k.textSword = Text("Swords", canvas);
+            k.canvasNotification = Ui("Not Enough Coins", canvas, false);
+            k.coverSkill = new GameObject[9];
+            k.imageFocus = new GameObject[10];
+            for (int i = 0; i < 10; i++)
+            {
+                var slot = Ui("Skill " + i, canvas);
+                k.listTextLevelSkill.Add(Text("Level", slot.transform));
+                k.imageFocus[i] = Ui("Focus", slot.transform, false);
+                if (i < 9) k.coverSkill[i] = Ui("Cover " + i, canvas);
+            }
+        });
+    }
+
+    public static UpgradeController Upgrade(GameAssets a)
+    {
+        MainCamera();
+        var sound = SoundManager(a);
+        var canvas = Ui("Canvas").transform;
+        return Add<UpgradeController>(Go("Upgrade"), u =>
+        {
+            u.heroStaff = a.heroStaff; u.gameData = a.gameData; u.soundManager = sound;
+            u.playerName = Text("Name", canvas); u.coinNeed = Text("Coin Need", canvas); u.gemNeed = Text("Gem Need", canvas);
+            u.textTotalCoin = Text("Coins", canvas); u.textTotalGem = Text("Gems", canvas); u.textSword = Text("Swords", canvas);
+            u.currentSuit = Add<SkeletonAnimator>(Go("Suit"));
+            u.textUpgradeCoinPrice = Text("Coin Price", canvas); u.textUpgradeGemPrice = Text("Gem Price", canvas);
+            u.textCurrentSuitDamage = Text("Damage", canvas); u.textCurrentSuitArmor = Text("Armor", canvas);
+            u.textCurrentSuitMaxHealth = Text("Health", canvas); u.textCurrentSuitSpeed = Text("Speed", canvas);
+            u.textCurrentSuitCrit = Text("Crit", canvas); u.textCurrentAbility = Text("Ability", canvas);
+            u.textNoificationTittle = Text("Notification Title", canvas);
+            u.canvasNotification = Ui("Notification", canvas, false);
+            u.upgradeEffect = Ui("Upgrade Effect", canvas, false);
+            Add<DisableObject>(u.upgradeEffect, d => d.existTime = 1.5f);
+            var top = Ui("Top Suit", canvas, false);
+            u.upgradeMaxEvent = Ev(() => top.SetActive(true));
+        });
+    }
+
+    public static RewardController Rewards(GameAssets a)
+    {
+        MainCamera();
+        var canvas = Ui("Canvas").transform;
+        var r = Add<RewardController>(Go("Rewards"));
+        r.questData = a.questData; r.gameData = a.gameData; r.heroStaff = a.heroStaff;
+        r.killBoss = Sprite.Create("Kill Boss"); r.killCreep = Sprite.Create("Kill Creep"); r.upLevel = Sprite.Create("Up Level");
+        r.useSpin = Sprite.Create("Use Spin"); r.upgradeHero = Sprite.Create("Upgrade Hero"); r.learnSkill = Sprite.Create("Learn Skill");
+        r.coinSprite = Sprite.Create("Coin"); r.gemSprite = Sprite.Create("Gem"); r.swordSprite = Sprite.Create("Sword"); r.expSprite = Sprite.Create("Exp");
+        r.textSword = Text("Swords", canvas); r.textTimer = Text("Sword Timer", canvas);
+        r.textTotalCoin = Text("Coins", canvas); r.textTotalGem = Text("Gems", canvas);
+        for (int i = 0; i < a.questData.listQuest.Count; i++)
+        {
+            var row = Ui("Quest " + i, canvas);
+            int k = i;
+            r.listQuest.Add(Add<QuestItem>(row, q =>
+            {
+                q.rewardController = r;
+                q.buttonGetReward = Add<UnityEngine.UI.Button>(Ui("Get Reward", row.transform), b => { b.enabled = false; b.onClick.AddListener(() => r.GetReward(k)); });
+                q.buttonFinished = Ui("Finished", row.transform); q.buttonNotFinished = Ui("Not Finished", row.transform, false);
+                q.questContent = Text("Content", row.transform); q.questIcon = Image("Icon", row.transform);
+                q.rewardValue = Text("Reward", row.transform); q.rewardIcon = Image("Reward Icon", row.transform);
+            }));
+        }
+        return r;
+    }
+
+    public static SpinWheel Wheel(GameAssets a)
+    {
+        MainCamera();
+        var canvas = Ui("Canvas").transform;
+        foreach (var frame in new[] { "Gem Frame", "Coin Frame", "Sword Frame", "Button Spin" }) Ui(frame, canvas).transform.localPosition = new Vector3(3, 4, 0);
+        var controller = Add<SpinController>(Go("Spin Controller"), c =>
+        {
+            c.gameData = a.gameData; c.textTotalCoin = Text("Coins", canvas); c.textTotalGem = Text("Gems", canvas); c.textSword = Text("Swords", canvas);
+        });
+        var flyGo = Go("Fly Reward");
+        Add<SpriteRenderer>(flyGo);
+        var fly = Add<FlyReward>(flyGo, f =>
+        {
+            f.sprite500Coin = Sprite.Create("500 Coin"); f.sprite2kCoin = Sprite.Create("2k Coin"); f.sprite5kCoin = Sprite.Create("5k Coin");
+            f.sprite50Gem = Sprite.Create("50 Gem"); f.sprite300Gem = Sprite.Create("300 Gem"); f.sprite25Sword = Sprite.Create("Swords");
+            f.spriteHealth = Sprite.Create("Health"); f.spriteDamage = Sprite.Create("Damage"); f.spriteArmor = Sprite.Create("Armor");
+            f.spriteSpeed = Sprite.Create("Speed"); f.spriteFreeSpin = Sprite.Create("Free Spin"); f.sprite3Spin = Sprite.Create("3 Spins");
+            f.speed1 = 2f; f.speed2 = 1f; f.coffin = Go("Coffin"); f.coffin.transform.position = new Vector3(-3, -2, 0);
+            f.effectStar = Go("Star").transform;
+        });
+        fly.enabled = false;
+        var wheel = Add<SpinWheel>(Ui("Wheel", canvas), w =>
+        {
+            w.gameData = a.gameData; w.questData = a.questData; w.luckySpinData = a.luckySpinData; w.spinController = controller;
+            w.canvasNotification = Ui("Not Enough Gems", canvas, false);
+            w.animationCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.7f, 0.9f), new Keyframe(1, 1));
+            w.freeTurn = Ui("Free Turn", canvas); w.textFreeTurnLeft = Text("Free Turns", w.freeTurn.transform);
+            w.gemPurchase = Ui("Gem Purchase", canvas); w.effectReward = Ui("Reward Effect", canvas, false);
+            w.flyReward = fly;
+        });
+        Set(wheel, "pressSkinEvent", Ev());
+        Set(wheel, "doneTurn", Ev(wheel.ResetSpining, wheel.CheckForHavingFreeTurn, controller.ShowInfo, () => wheel.effectReward.SetActive(false)));
+        return wheel;
+    }
 }
