@@ -77,7 +77,8 @@ public partial class GameplayScene
         gc.textLevelLose = Text("Level", lose.transform);
         lose.doneOpenEvent.AddListener(gc.ShowResultOnLose);
         var pause = Ui("Pause Panel", canvas.transform, false);
-        Set(gc, "winEvent", Ev(() => win.gameObject.SetActive(true), win.OpenPopUp));
+        var rate = Add<RateAsker>(Ui("Rate Popup", canvas.transform, false), r => r.gameData = a.gameData);
+        Set(gc, "winEvent", Ev(() => win.gameObject.SetActive(true), win.OpenPopUp, rate.FinishedAGame));
         Set(gc, "loseEvent", Ev(() => lose.gameObject.SetActive(true), lose.OpenPopUp));
         Set(gc, "pauseEvent", Ev(() => pause.SetActive(true)));
         gc.listItems = new List<ItemRate>

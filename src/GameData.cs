@@ -244,21 +244,21 @@ public class GameData : ScriptableObject
     }
 
     /// <summary>
-    /// Reads with default 0, unlike TotalCoin's 2000, so adding before any save starts from 0.
+    /// Reads with the same first-run default as TotalCoin.
     /// </summary>
     public static void AddCoin(int value)
     {
-        int totalCoin = PlayerPrefs.GetInt("totalCoin");
+        int totalCoin = PlayerPrefs.GetInt("totalCoin", 2000);
         totalCoin += value;
         PlayerPrefs.SetInt("totalCoin", totalCoin);
     }
 
     /// <summary>
-    /// Reads with default 0, unlike TotalGem's 30.
+    /// Reads with the same first-run default as TotalGem.
     /// </summary>
     public static void AddGem(int value)
     {
-        int totalGem = PlayerPrefs.GetInt("totalGem");
+        int totalGem = PlayerPrefs.GetInt("totalGem", 30);
         totalGem += value;
         PlayerPrefs.SetInt("totalGem", totalGem);
     }

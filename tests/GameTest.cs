@@ -20,6 +20,19 @@ public abstract class GameTest : IDisposable
         Engine.Reset(prefsFolder);
     }
 
+    /// <summary>Steps frames at a real pace (for replies from a server) until the condition holds or the seconds are over.</summary>
+    protected static bool WaitReal(Func<bool> condition, double seconds)
+    {
+        var end = DateTime.UtcNow.AddSeconds(seconds);
+        while (!condition())
+        {
+            if (DateTime.UtcNow > end) return false;
+            Engine.Step();
+            System.Threading.Thread.Sleep(5);
+        }
+        return true;
+    }
+
     public void Dispose()
     {
         Engine.Reset(prefsFolder);

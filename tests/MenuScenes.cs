@@ -232,4 +232,37 @@ public static class MenuScenes
         Set(wheel, "doneTurn", Ev(wheel.ResetSpining, wheel.CheckForHavingFreeTurn, controller.ShowInfo, () => wheel.effectReward.SetActive(false)));
         return wheel;
     }
+
+    public class Shop
+    {
+        public ConvertorController convertor;
+        public InAppPurchaseManager purchases;
+        public GiftCode giftCode;
+    }
+
+    public static Shop Convertor(GameAssets a)
+    {
+        var s = new Shop();
+        MainCamera();
+        var canvas = Ui("Canvas").transform;
+        var c = s.convertor = Add<ConvertorController>(Go("Convertor"));
+        c.gameData = a.gameData;
+        c.textTotalCoin = Text("Coins", canvas); c.textTotalGem = Text("Gems", canvas); c.textCurrentSword = Text("Swords", canvas);
+        c.coinFrame = Ui("Coin Page", canvas, false); c.gemFrame = Ui("Gem Page", canvas, false);
+        c.canvasConfirm = Ui("Confirm", canvas, false); c.textConfirm = Text("Confirm Text", c.canvasConfirm.transform);
+        c.canvasLackGemNotify = Ui("Not Enough Gems", canvas, false);
+        c.showCoinFirst = Ev(() => c.coinFrame.SetActive(true));
+        c.showGemFirst = Ev(() => c.gemFrame.SetActive(true));
+        s.purchases = Add<InAppPurchaseManager>(Go("Billing"), p => p.onCompletePurchase = Ev(c.ShowInfo));
+        var gift = Ui("Gift Code", canvas);
+        s.giftCode = Add<GiftCode>(gift, g =>
+        {
+            g.gameData = a.gameData; g.inputField = Text("Input", gift.transform); g.messageText = Text("Message", gift.transform);
+            g.messageText.gameObject.SetActive(false);
+            g.requestFinishedEvent = Ev(c.ShowInfo);
+        });
+        Set(s.giftCode, "productUUID", "legendary-warrior");
+        Set(s.giftCode, "jsonData", "{\"product_uuid\":\"legendary-warrior\",\"code\":\"");
+        return s;
+    }
 }
