@@ -37,6 +37,7 @@ namespace Tutorial
 
         private void OnTriggerEnter2D()
         {
+            if (currentHealth <= 0) return;
             // Strike hits skip the block roll; any other hit is blocked when a roll of 1..100 is
             // at or below blockChance, e.g. 25 blocks about one hit in four.
             if (PlayerTutorial.isStrikeHit == false)
