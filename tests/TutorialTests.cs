@@ -105,6 +105,13 @@ public class TutorialTests : GameTest
 
     // ---------- the rules it rests on ----------
 
+    /// <summary>The player's hit zone comes on with the creep in front of it.</summary>
+    void Swing(Tutorial.EnemyController creep)
+    {
+        creep.transform.position = scene.player.transform.position + new Vector3(1.2f * scene.player.transform.localScale.x, 0, 0);
+        scene.player.playerHit.SetActive(true);
+    }
+
     [Fact]
     public void ATrainingCreepChasesAttacksFlinchesIsKnockedOffAndDiesOnce()
     {
@@ -117,12 +124,11 @@ public class TutorialTests : GameTest
         Assert.True(Engine.RunUntil(() => creep.GetComponent<Animator>().CurrentState == "Atk1", 10f));
         int before = scene.health.CurrentHealth;
         Assert.True(Engine.RunUntil(() => scene.health.CurrentHealth < before, 1f));
-        Assert.Equal(before - 20 + 0, scene.health.CurrentHealth);
+        Assert.Equal(before - 20, scene.health.CurrentHealth);
 
         Tutorial.PlayerTutorial.alternativeDamage = 30;
         Tutorial.PlayerTutorial.critChance = 0;
-        creep.transform.position = scene.player.transform.position + new Vector3(1.2f * scene.player.transform.localScale.x, 0, 0);
-        scene.player.playerHit.SetActive(true);
+        Swing(creep);
         Engine.Step(2);
         Assert.Equal(70, health.currentHealth);
         Assert.Equal(creep.enemyHitState, creep.currentState);
@@ -130,20 +136,17 @@ public class TutorialTests : GameTest
         Engine.Run(0.3f);
         Tutorial.PlayerTutorial.isStrikeHit = true;
         Tutorial.PlayerTutorial.critChance = 100;
-        creep.transform.position = scene.player.transform.position + new Vector3(1.2f * scene.player.transform.localScale.x, 0, 0);
-        scene.player.playerHit.SetActive(true);
+        Swing(creep);
         Engine.Step(2);
         Assert.Equal(10, health.currentHealth);
         Assert.Equal(creep.enemyKnockOffState, creep.currentState);
 
         // Death reports once: a later hit on the dying creep is not counted again.
         Engine.Run(0.3f);
-        creep.transform.position = scene.player.transform.position + new Vector3(1.2f * scene.player.transform.localScale.x, 0, 0);
-        scene.player.playerHit.SetActive(true);
+        Swing(creep);
         Engine.Run(0.15f);
         Assert.Equal(1, scene.tutorial.totalCreep);
-        creep.transform.position = scene.player.transform.position + new Vector3(1.2f * scene.player.transform.localScale.x, 0, 0);
-        scene.player.playerHit.SetActive(true);
+        Swing(creep);
         Engine.Run(0.15f);
         Assert.Equal(1, scene.tutorial.totalCreep);
         Assert.Equal(creep.enemyKnockOffState, creep.currentState);
