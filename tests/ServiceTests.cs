@@ -133,6 +133,7 @@ public class ServiceTests : GameTest
     {
         var detector = new GameObject("Detector").AddComponent<CheatingDetector>();
         Engine.Step();
+        Assert.True(CodeStage.AntiCheat.Detectors.ObscuredCheatingDetector.IsRunning);
         var staff = assets.heroStaff;
         var field = typeof(HeroStaff).GetField("damage", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
         object boxed = field.GetValue(staff);
@@ -143,7 +144,12 @@ public class ServiceTests : GameTest
         field.SetValue(staff, boxed);
         Assert.Equal(untouched, (int)(ObscuredInt)field.GetValue(staff));
         Assert.True(Engine.QuitRequested);
-        UnityEngine.Object.Destroy(detector.gameObject);
+        Engine.Reset(prefsFolder);
+        new GameObject("Detector").AddComponent<CheatingDetector>();
+        Engine.Step();
+        Assert.True(CodeStage.AntiCheat.Detectors.ObscuredCheatingDetector.IsRunning);
+        Engine.Reset(prefsFolder);
+        Assert.False(CodeStage.AntiCheat.Detectors.ObscuredCheatingDetector.IsRunning);
     }
 
     [Fact]

@@ -56,8 +56,10 @@ public class TutorialTests : GameTest
         Engine.Run(1.05f);
         Assert.Equal("Hold left to walk left.", scene.tutorial.dialogContent.text);
 
-        Hold(scene.left, 0.3f);
+        Hold(scene.left, 2f);
         Assert.True(scene.player.transform.localScale.x < 0);
+        Assert.Equal(-10f, scene.player.clampX.x, 3);
+        Assert.Equal(scene.player.clampX.x, scene.player.transform.localPosition.x, 3);
         Assert.True(Engine.RunUntil(() => At(TutorialScene.MoveRight), 1f));
         Hold(scene.right, 0.3f);
         Assert.True(Engine.RunUntil(() => At(TutorialScene.Jump), 1f));
