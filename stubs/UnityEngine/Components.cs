@@ -26,19 +26,6 @@ namespace UnityEngine
         public override Vector2 LocalSize { get { return size; } }
     }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        public override Vector2 LocalSize { get { return new Vector2(radius * 2, radius * 2); } }
-    }
-
-    public class Rigidbody2D : Component
-    {
-        public Vector2 velocity;
-        public float gravityScale = 1f;
-        public bool isKinematic;
-    }
-
     public static class Physics2D
     {
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
@@ -80,10 +67,6 @@ namespace UnityEngine
         }
     }
 
-    public class Texture : Object { }
-    public class Texture2D : Texture { }
-    public class Material : Object { public Color color = Color.white; }
-    public class Font : Object { }
 
     public class TextMesh : Component
     {
@@ -96,6 +79,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
         public bool orthographic = true;
         public Color backgroundColor;
         /// <summary>The first active camera tagged MainCamera.</summary>
@@ -107,17 +91,6 @@ namespace UnityEngine
                     if (c is Camera cam && cam.enabled && cam.gameObject.activeInHierarchy && cam.gameObject.tag == "MainCamera") return cam;
                 return null;
             }
-        }
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public Vector3 ScreenToWorldPoint(Vector3 p)
-        {
-            float h = orthographicSize, w = h * aspect;
-            return transform.position + new Vector3((p.x / Screen.width * 2 - 1) * w, (p.y / Screen.height * 2 - 1) * h, p.z);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            float h = orthographicSize, w = h * aspect; Vector3 d = p - transform.position;
-            return new Vector3((d.x / w + 1) / 2 * Screen.width, (d.y / h + 1) / 2 * Screen.height, d.z);
         }
     }
 
@@ -177,10 +150,5 @@ namespace UnityEngine
             }
             return keys[keys.Length - 1].value;
         }
-    }
-
-    public class Resources
-    {
-        public static void UnloadUnusedAssets() { }
     }
 }

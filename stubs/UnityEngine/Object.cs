@@ -148,8 +148,6 @@ namespace UnityEngine
         {
             return Engine.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) { return Engine.LiveObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
     }
 
     public class Component : Object
@@ -219,8 +217,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName) { invocations.RemoveAll(i => i.method == methodName); }
         public bool IsInvoking(string methodName) { return invocations.Any(i => i.method == methodName); }
         public bool IsInvoking() { return invocations.Count > 0; }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object

@@ -33,15 +33,10 @@ namespace UnityEngine
         internal static void Reset() { time = unscaledTime = fixedTime = scaledDelta = unscaledDelta = 0f; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; }
     }
 
-    public enum RuntimePlatform { Android, WindowsEditor, LinuxPlayer }
-
     public static class Application
     {
         internal static int loadedLevelIndex;
         public static int loadedLevel { get { return loadedLevelIndex; } }
-        public static bool isPlaying { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static int targetFrameRate = -1;
         public static void LoadLevel(int index) { Engine.RequestScene(index); }
         public static AsyncOperation LoadLevelAsync(int index)
         {
@@ -56,7 +51,6 @@ namespace UnityEngine
             Prefs.Flush();
             Debug.Log("Application.Quit");
         }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     public static class Screen
@@ -68,7 +62,6 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return Engine.keysDown.Contains(key); }
     }
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, D = 100, J = 106, K = 107, L = 108 }
@@ -80,8 +73,6 @@ namespace UnityEngine
         public static bool ToConsole = true;
         public static readonly List<string> Lines = new List<string>();
         public static void Log(object message) { Write(message?.ToString() ?? "Null"); }
-        public static void LogWarning(object message) { Write("Warning: " + message); }
-        public static void LogError(object message) { Write("Error: " + message); }
         public static void LogException(Exception e) { Write("Exception: " + e); }
         static void Write(string s)
         {
@@ -164,12 +155,4 @@ namespace UnityEngine
     public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
     [AttributeUsage(AttributeTargets.Field)]
     public class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
-    [AttributeUsage(AttributeTargets.Class)]
-    public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)]
-    public class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
 }

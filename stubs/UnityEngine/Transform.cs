@@ -61,7 +61,6 @@ namespace UnityEngine
         public void SetSiblingIndex(int index) { if (parentTrans == null) return; parentTrans.children.Remove(this); parentTrans.children.Insert(Mathf.Clamp(index, 0, parentTrans.children.Count), this); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentTrans) if (t == p) return true; return false; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 lossyScale
@@ -80,9 +79,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -98,9 +94,6 @@ namespace UnityEngine
         {
             position += relativeTo == Space.Self ? rotation * translation : translation;
         }
-        public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
-        public void Rotate(Vector3 euler) { Rotate(euler.x, euler.y, euler.z); }
-        public void LookAt(Vector3 target) { rotation = Quaternion.LookRotation(target - position); }
     }
 
     public class RectTransform : Transform

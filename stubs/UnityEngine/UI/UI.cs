@@ -20,7 +20,6 @@ namespace UnityEngine.UI
         public string text = "";
         public int fontSize = 14;
         public TextAnchor alignment;
-        public Font font;
         public bool supportRichText = true;
     }
 
@@ -41,8 +40,6 @@ namespace UnityEngine.UI
             if (sprite != null && rectTransform != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
         }
     }
-
-    public class RawImage : MaskableGraphic { public Texture texture; }
 
     public class Selectable : UIBehaviour
     {
@@ -66,16 +63,4 @@ namespace UnityEngine.UI
         public float size = 0.2f;
         public int numberOfSteps;
     }
-
-    public class Slider : Selectable
-    {
-        public float minValue, maxValue = 1f, value;
-    }
-
-    public class ScrollRect : UIBehaviour
-    {
-        public float horizontalNormalizedPosition, verticalNormalizedPosition;
-    }
-
-    public class Toggle : Selectable { public bool isOn; }
 }
