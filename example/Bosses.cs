@@ -9,7 +9,7 @@ using static SceneKit;
 public partial class GameplayScene
 {
     /// <summary>The boss: its animator, body, health on the boss bar, and its controller's common fields.</summary>
-    static T BossBody<T>(GameObject group, string name, string controller, int health, UnityAction<T> hooks) where T : BossController
+    static T BossBody<T>(GameObject group, string name, string controller, int health, UnityAction<T> onHit, UnityAction<T> onDie) where T : BossController
     {
         var go = Go(name, group.transform);
         go.transform.localPosition = new Vector3(14, 0.15f, 0.15f);
@@ -22,16 +22,11 @@ public partial class GameplayScene
             e.isBoss = true; e.baseMaxHealth = health; e.maxHealth = health; e.yPosEffect = 3.5f;
             e.textHealRecovered = Add<TextMesh>(Go("Heal Text", go.transform));
         });
-        Set(h, "hitEvent", Ev(() => hooks(boss)));
+        Set(h, "hitEvent", Ev(() => onHit(boss)));
         Set(h, "blockEvent", Ev());
         Set(h, "recoverEvent", Ev());
-        Set(h, "dieEvent", Ev(() => box.enabled = false));
+        Set(h, "dieEvent", Ev(() => box.enabled = false, () => onDie(boss)));
         return boss;
-    }
-
-    static void OnDie(BossController boss, UnityAction die)
-    {
-        ((UnityEvent)typeof(EnemyHealth).GetField("dieEvent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(boss.GetComponent<EnemyHealth>())).AddListener(die);
     }
 
     /// <summary>A hit zone of the boss: it hurts the hero by a fixed amount when it touches him.</summary>
@@ -46,9 +41,7 @@ public partial class GameplayScene
     static GameObject Boss1()
     {
         var group = Engine.Prefab("Boss1 Viking");
-        Boss1Controller boss = null;
-        boss = BossBody<Boss1Controller>(group, "Viking", "Boss1", 1500, b => b.AnimationHitEvent());
-        OnDie(boss, boss.AnimationDieEvent);
+        var boss = BossBody<Boss1Controller>(group, "Viking", "Boss1", 1500, b => b.AnimationHitEvent(), b => b.AnimationDieEvent());
         boss.attackRange = new Vector3(2f, 5f, 8f);
         boss.delayAttack = new Vector2(2.5f, 4f);
         boss.attack3MoveSpeed = 6f;
@@ -63,8 +56,7 @@ public partial class GameplayScene
     static GameObject Boss2()
     {
         var group = Engine.Prefab("Boss2 Dragon");
-        var boss = BossBody<Boss2Controller>(group, "Dragon", "Boss2", 2500, b => b.AnimationHitEvent());
-        OnDie(boss, boss.AnimationDieEvent);
+        var boss = BossBody<Boss2Controller>(group, "Dragon", "Boss2", 2500, b => b.AnimationHitEvent(), b => b.AnimationDieEvent());
         boss.attackRange = new Vector2(2.5f, 7f);
         boss.delayAttack = new Vector2(2.5f, 4f);
         boss.pushSpeed = 5f;
@@ -89,8 +81,7 @@ public partial class GameplayScene
     static GameObject Boss3()
     {
         var group = Engine.Prefab("Boss3 Giant Turtle");
-        var boss = BossBody<Boss3Controller>(group, "Giant Turtle", "Boss3", 3500, b => b.AnimationHitEvent());
-        OnDie(boss, boss.AnimationDieEvent);
+        var boss = BossBody<Boss3Controller>(group, "Giant Turtle", "Boss3", 3500, b => b.AnimationHitEvent(), b => b.AnimationDieEvent());
         boss.attackRange = new Vector2(2f, 8f);
         boss.delayAttack = new Vector2(2.5f, 4f);
         boss.delayShotBullet = 0.3f;
@@ -129,8 +120,7 @@ public partial class GameplayScene
     static GameObject Boss4()
     {
         var group = Engine.Prefab("Boss4 Lich");
-        var boss = BossBody<Boss4Controller>(group, "Lich", "Boss4", 4500, b => b.AnimationHitEvent());
-        OnDie(boss, boss.AnimationDieEvent);
+        var boss = BossBody<Boss4Controller>(group, "Lich", "Boss4", 4500, b => b.AnimationHitEvent(), b => b.AnimationDieEvent());
         boss.attackRange = new Vector2(3f, 7f);
         boss.delayAttack = new Vector2(2.5f, 4f);
         boss.skill3Delay = new Vector2(5f, 8f);
@@ -168,8 +158,7 @@ public partial class GameplayScene
     static GameObject Boss5()
     {
         var group = Engine.Prefab("Boss5 Demon Lord");
-        var boss = BossBody<Boss5Controller>(group, "Demon Lord", "Boss5", 5500, b => b.AnimationHitEvent());
-        OnDie(boss, boss.AnimationDieEvent);
+        var boss = BossBody<Boss5Controller>(group, "Demon Lord", "Boss5", 5500, b => b.AnimationHitEvent(), b => b.AnimationDieEvent());
         boss.attackRange = new Vector2(2.5f, 8f);
         boss.delayAttack = new Vector2(2.5f, 4f);
         boss.bossHit125 = BossHit("Boss Hit", boss.transform, 2.6f, 1.5f, 1.4f, 70);

@@ -74,7 +74,6 @@ public static class Program
             int quest = new[] { 5, 7, 12, 15, 21 }[level / 6 - 1];
             Console.WriteLine("Boss quest " + quest + " (" + assets.questData.listQuest[quest].content + ") finished: " + assets.questData.listQuest[quest].Finished);
         }
-        Prefs.Reload();
         return 0;
     }
 }

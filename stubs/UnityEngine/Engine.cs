@@ -174,7 +174,6 @@ namespace UnityEngine
         // ---------- scenes ----------
         public static void RegisterScene(int index, Action builder) { builders[index] = builder; }
         internal static void RequestScene(int index) { pendingScene = index; }
-        public static int? PendingScene { get { return pendingScene; } }
 
         /// <summary>Loads a scene now: the objects not kept on load are destroyed, then the registered builder makes the new ones.</summary>
         public static void LoadScene(int index)

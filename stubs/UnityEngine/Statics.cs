@@ -16,11 +16,9 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float fixedTime { get; internal set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get; private set; }
         public static float deltaTime { get { return Engine.inFixedStep ? fixedDeltaTime : scaledDelta; } }
         public static float unscaledDeltaTime { get { return unscaledDelta; } }
-        public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
 
         internal static void BeginFrame(float frame)
         {
