@@ -1,18 +1,24 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 
 /// <summary>
-/// Plays one level as a player would: loads the data, builds scene 2, walks toward the nearest
-/// enemy and taps attack, and prints the waves, the kills, the hero's health and the result.
-/// Usage: dotnet run --project example -- LEVEL
+/// The program's start. With no argument it starts as the phone app does, at scene 0, and takes
+/// the player's actions from standard input, one a line (see Act); with a level number it plays
+/// that level as a player would: loads the data, builds scene 2, walks toward the nearest enemy
+/// and taps attack, and prints the waves, the kills, the hero's health and the result.
+/// Usage: dotnet run --project example [-- LEVEL]
 /// </summary>
 public static class Program
 {
     public static int Main(string[] args)
     {
-        int level = args.Length > 0 ? int.Parse(args[0]) : 1;
+        if (args.Length == 0) return Start(Console.In);
+        int level = int.Parse(args[0]);
         UnityEngine.Debug.ToConsole = false;
         Engine.Reset();
         UnityEngine.Random.InitState(level);
@@ -75,6 +81,103 @@ public static class Program
             Console.WriteLine("Boss quest " + quest + " (" + assets.questData.listQuest[quest].content + ") finished: " + assets.questData.listQuest[quest].Finished);
         }
         return 0;
+    }
+
+    /// <summary>Loads the data, registers the ten scenes, loads scene 0 and carries out the actions read, printing what each screen shows.</summary>
+    static int Start(System.IO.TextReader input)
+    {
+        UnityEngine.Debug.ToConsole = false;
+        Engine.Reset();
+        SceneKit.RegisterScenes(GameAssets.Load());
+        Engine.LoadScene(0);
+        var shown = new Dictionary<UnityEngine.UI.Text, string>();
+        int errors = 0;
+        void Print()
+        {
+            Console.WriteLine("Scene " + Application.loadedLevel);
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
+            {
+                if (!text.isActiveAndEnabled || (shown.TryGetValue(text, out var was) && was == text.text)) continue;
+                Console.WriteLine(text.name + ": " + (shown[text] = text.text));
+            }
+            foreach (var e in Engine.Errors.Skip(errors)) Console.WriteLine("Error: " + e.Message);
+            errors = Engine.Errors.Count;
+        }
+        Print();
+        Engine.Step(2);
+        Print();
+        string line;
+        while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            string why = Act(line);
+            if (why != null) Console.WriteLine(why);
+            Print();
+        }
+        return 0;
+    }
+
+    /// <summary>
+    /// One action of the player: "OBJECT > METHOD [ARG]" calls that public method of a component on
+    /// the active object of that name, as a button's click entry does; "tap OBJECT" clicks its
+    /// Button; "key NAME" presses a key for a frame; "wait SECONDS" runs the frames; "play" fights
+    /// the loaded level to its win or lose screen. Tells why it can't be carried out, or null.
+    /// </summary>
+    static string Act(string line)
+    {
+        var words = line.Split(' ', 2);
+        string rest = words.Length > 1 ? words[1].Trim() : "";
+        if (line.Contains('>'))
+        {
+            var name = line.Substring(0, line.IndexOf('>')).Trim();
+            var call = line.Substring(line.IndexOf('>') + 1).Trim().Split(' ', 2);
+            var target = GameObject.Find(name);
+            if (!target) return "No active object " + name;
+            foreach (var c in target.GetComponents<MonoBehaviour>())
+                foreach (var m in c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    if (m.Name != call[0] || m.GetParameters().Length != call.Length - 1) continue;
+                    object[] arg = new object[call.Length - 1];
+                    if (arg.Length == 1)
+                    {
+                        var type = m.GetParameters()[0].ParameterType;
+                        try { arg[0] = type.IsEnum ? Enum.Parse(type, call[1], true) : Convert.ChangeType(call[1], type, CultureInfo.InvariantCulture); }
+                        catch (Exception) { return "Can't give " + call[1] + " to " + m.Name + " as " + type.Name; }
+                    }
+                    try { m.Invoke(c, arg); } catch (TargetInvocationException e) { Engine.Errors.Add(e.InnerException); }
+                    Engine.Step(2);
+                    return null;
+                }
+            return name + " has no public method " + call[0] + " with " + (call.Length - 1) + " argument(s)";
+        }
+        switch (words[0])
+        {
+            case "tap":
+                var button = GameObject.Find(rest) ? GameObject.Find(rest).GetComponent<UnityEngine.UI.Button>() : null;
+                if (!button) return "No active button " + rest;
+                button.Press();
+                Engine.Step(2);
+                return null;
+            case "key":
+                if (!Enum.TryParse(rest, true, out KeyCode key)) return "No key " + rest;
+                Engine.PressKey(key);
+                Engine.Step(2);
+                return null;
+            case "wait":
+                if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return "Not a number of seconds: " + rest;
+                Engine.Run(seconds);
+                return null;
+            case "play":
+                var scene = GameplayScene.Current;
+                if (Application.loadedLevel != 2 || scene == null || !scene.hero) return "No level is loaded";
+                var player = new Player(scene.hero);
+                if (!Engine.RunUntil(() => { player.Play(); return scene.winPanel.activeSelf || scene.losePanel.activeSelf; }, 600f)) return "The level did not end in 600 s";
+                Engine.Run(3f);
+                return null;
+        }
+        return "Unknown action: " + line;
     }
 }
 

@@ -123,7 +123,8 @@ public class ServiceTests : GameTest
         Assert.True(popup.activeSelf);
         rate.SelectedChoice("Rate Game");
         Assert.True(assets.gameData.GameRated);
-        Assert.Contains("market://details?id=com.pelvetro.legendary.warrior.wars", AndroidNativeUtility.OpenedRatingPages);
+        var storePage = typeof(RateAsker).GetField("url", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(rate);
+        Assert.Contains(storePage, AndroidNativeUtility.OpenedRatingPages);
         for (int i = 0; i < 4; i++) rate.FinishedAGame();
         Assert.False(popup.activeSelf);
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 2: the tutorial, from its first step in scene 9 to the saved flag.
+/// Job 2: the tutorial, from its first step in scene 9 through the map, skill and wheel screens to the saved flag.
 /// </summary>
 public class TutorialTests : GameTest
 {
@@ -13,13 +13,22 @@ public class TutorialTests : GameTest
 
     void Load()
     {
+        SceneKit.RegisterScenes(assets);
         Engine.RegisterScene(9, () => scene = TutorialScene.Build(assets));
-        foreach (int map in new[] { 1, 3, 6 }) Engine.RegisterScene(map, () => TutorialScene.Continuation(assets));
         Engine.LoadScene(9);
         Engine.Step();
     }
 
     bool At(int step) { return assets.gameData.tutorialStep == step && scene.steps[step].activeSelf; }
+
+    /// <summary>The step shown on the screen now (the map, skill and wheel screens have their own Tutorial).</summary>
+    bool Shown(int step) { return assets.gameData.tutorialStep == step && GameObject.Find("Step " + step); }
+
+    void Tap(string control)
+    {
+        GameObject.Find(control).GetComponent<UnityEngine.UI.Button>().Press();
+        Engine.Step(2);
+    }
 
     void Hold(UnityEngine.UI.Button direction, float seconds)
     {
@@ -93,16 +102,35 @@ public class TutorialTests : GameTest
         Assert.True(scene.boss.transform.localPosition.x < 7f);
 
         Assert.True(Engine.RunUntil(() => Application.loadedLevel == 1, 15f));
-        Assert.Equal(30, assets.gameData.tutorialStep);
-        Assert.True(Engine.RunUntil(() => ObscuredPrefs.GetBool("FinishedTutorial"), 30f));
-        Assert.Equal(45, assets.gameData.tutorialStep);
+        Assert.True(Engine.RunUntil(() => Shown(30), 1f));
+        Tap("Skills");
+        Assert.Equal(3, Application.loadedLevel);
+        Assert.True(Shown(31));
+        Tap("Skill 0");
+        Tap("Upgrade");
+        Assert.Equal(1, assets.heroStaff.LevelPassiveDamage);
+        Assert.True(Engine.RunUntil(() => Shown(34), 3f));
+        Tap("Back");
+        Assert.Equal(1, Application.loadedLevel);
+        Assert.True(Engine.RunUntil(() => Shown(39), 6f));
+        Assert.Equal(9000 - 500 + 2000, assets.gameData.TotalCoin);
+        Assert.Equal(2, assets.heroStaff.Level);
+        Tap("Lucky Wheel");
+        Assert.Equal(6, Application.loadedLevel);
+        Assert.True(Shown(43));
+        Tap("Button Spin");
+        Assert.Equal(1, assets.questData.UseSpinNumber);
+        Assert.True(Shown(44));
+        Tap("Back");
+        Assert.True(Engine.RunUntil(() => ObscuredPrefs.GetBool("FinishedTutorial"), 1f));
+        Assert.True(Shown(45));
         Assert.Equal(1, Application.loadedLevel);
 
-        Engine.RegisterScene(0, () => MenuScenes.Home(assets));
+        int coins = assets.gameData.TotalCoin;
         Engine.LoadScene(0);
         Engine.Step(2);
         Assert.Equal(0, Application.loadedLevel);
-        Assert.Equal(9000, PlayerPrefs.GetInt("totalCoin"));
+        Assert.Equal(coins, PlayerPrefs.GetInt("totalCoin"));
     }
 
     // ---------- the rules it rests on ----------

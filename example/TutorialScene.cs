@@ -23,13 +23,6 @@ public class TutorialScene
     // Step indexes of scene 9; the last one loads the map, where the tutorial goes on from step 29.
     public const int Intro = 0, MoveLeft = 1, MoveRight = 2, Jump = 3, Combo = 4, Skills = 5, Creeps = 6, Boss = 7, ToMap = 28;
 
-    static UnityEngine.UI.Button Button(string name, Transform parent, params UnityAction[] calls)
-    {
-        var b = Add<UnityEngine.UI.Button>(Ui(name, parent));
-        foreach (var c in calls) b.onClick.AddListener(c);
-        return b;
-    }
-
     /// <summary>A step that says its line when it shows, and moves on by itself after the delay given (or waits for a check).</summary>
     static GameObject Step(Tutorial.Tutorial t, Transform parent, int index, string line, float autoNext = -1f)
     {
@@ -177,24 +170,36 @@ public class TutorialScene
     }
 
     /// <summary>
-    /// The tutorial's steps on the map (1), the skill system (3) and the lucky wheel (6): it goes
-    /// from the map to the skills, back, to the wheel, back, and ends with the finished flag.
+    /// The tutorial's part on the map (1), the skill system (3) or the lucky wheel (6), as those
+    /// scene files hold it: the Tutorial object with the steps shown on that screen (the others
+    /// stay empty). A step with a delay moves on by itself; one without waits for the tap that
+    /// Done wires to the screen's own control.
     /// </summary>
-    public static Tutorial.Tutorial Continuation(GameAssets a)
+    public static Tutorial.Tutorial Continuation(GameAssets a, Transform canvas, params (int step, string line, float autoNext)[] shown)
     {
         var t = Add<Tutorial.Tutorial>(Go("Tutorial"));
         t.gameData = a.gameData;
-        t.dialogContent = Text("Dialog");
-        t.animController = Animator(Ui("Tutorial UI"), "TutorialUI");
-        var parent = Ui("Steps").transform;
+        t.dialogContent = Text("Dialog", canvas);
+        t.animController = Animator(Ui("Tutorial UI", canvas), "TutorialUI");
+        var parent = Ui("Steps", canvas).transform;
         t.tutorialSteps = new GameObject[46];
-        for (int i = 0; i < 46; i++) t.tutorialSteps[i] = Step(t, parent, i, "Step " + i, i == 30 || i == 34 || i == 39 || i >= 43 ? -1f : 0.2f);
-        void OnShow(int step, UnityAction act) { t.tutorialSteps[step].GetComponent<OnActivitiveChange>().onEnableEvent[0].AddListener(act); }
-        OnShow(30, () => t.LoadScene(3));
-        OnShow(34, () => { t.DoneAStep(0); t.LoadScene(1); });
-        OnShow(39, () => t.LoadScene(6));
-        OnShow(43, () => { t.DoneAStep(0); t.LoadScene(1); });
-        OnShow(45, () => { t.FinishedTutorial(); t.HideConversation(); });
+        for (int i = 0; i < 46; i++)
+        {
+            var s = System.Array.Find(shown, x => x.step == i);
+            t.tutorialSteps[i] = s.line != null ? Step(t, parent, i, s.line, s.autoNext) : Ui("Step " + i, parent, false);
+        }
         return t;
+    }
+
+    /// <summary>A tap on the control moves the tutorial on only while the step that asks for it is shown.</summary>
+    public static void Done(UnityEngine.UI.Button control, Tutorial.Tutorial t, int step)
+    {
+        control.onClick.AddListener(() => { if (t.tutorialSteps[step].activeSelf) t.DoneAStep(0); });
+    }
+
+    /// <summary>What a step does as it shows.</summary>
+    public static void OnShow(Tutorial.Tutorial t, int step, params UnityAction[] calls)
+    {
+        foreach (var c in calls) t.tutorialSteps[step].GetComponent<OnActivitiveChange>().onEnableEvent[0].AddListener(c);
     }
 }

@@ -4,7 +4,8 @@ using static SceneKit;
 
 /// <summary>
 /// The menu scenes as their scene files would hold them: home (0), select map (1) with its level
-/// popup, boosters and loading canvas, and help (8).
+/// popup, boosters and loading canvas, skill system (3), suit (4), rewards (5), lucky wheel (6),
+/// shop (7) and help (8); the map, skill and wheel screens hold the tutorial's steps there.
 /// </summary>
 public static class MenuScenes
 {
@@ -87,6 +88,15 @@ public static class MenuScenes
         }
         map.lightCurrent = Ui("Light Current", canvas).transform;
 
+        // The tutorial goes on here: to the skills and back, its gift, to the wheel and back, its end.
+        var t = TutorialScene.Continuation(a, canvas, (30, "Tap Skills to learn your first skill.", -1f),
+            (36, "Well done! Here is a gift for you.", 1f), (37, "2000 coins and a level up!", 1.5f), (38, "Now try your luck on the wheel.", 1f),
+            (39, "Tap Lucky Wheel.", -1f), (45, "You are ready. Choose a level and fight!", -1f));
+        TutorialScene.Done(Button("Skills", canvas, map.ToSkillSystem), t, 30);
+        TutorialScene.Done(Button("Lucky Wheel", canvas, map.ToLuckyWheel), t, 39);
+        TutorialScene.OnShow(t, 37, map.TutorialGiftCoin, map.Bonus1kExp);
+        TutorialScene.OnShow(t, 45, t.FinishedTutorial, t.HideConversation);
+
         s.boosters = new StackGroup[4];
         BoosterType[] kinds = { BoosterType.DAMAGE, BoosterType.HEALTH, BoosterType.ARMOR, BoosterType.SPEED };
         var gems = Text("Booster Gems", info);
@@ -127,11 +137,13 @@ public static class MenuScenes
         MainCamera();
         var sound = SoundManager(a);
         var canvas = Ui("Canvas").transform;
-        return Add<SkillSystemController>(Go("Skill System"), k =>
+        UnityEngine.UI.Button first = null, upgrade = null;
+        var skills = Add<SkillSystemController>(Go("Skill System"), k =>
         {
             k.heroStaff = a.heroStaff; k.gameData = a.gameData; k.questData = a.questData; k.skillInfo = a.skillInfo; k.soundManager = sound;
             k.textSkillName = Text("Name", canvas); k.textSkillInfo = Text("Info", canvas); k.textSkillStaff = Text("Bonus", canvas);
-            k.textUpgradePrice = Text("Price", canvas); k.btnUpgrade = Ui("Upgrade", canvas); k.textCondition = Text("Condition", canvas);
+            upgrade = Button("Upgrade", canvas, k.UpgradeSkill);
+            k.textUpgradePrice = Text("Price", canvas); k.btnUpgrade = upgrade.gameObject; k.textCondition = Text("Condition", canvas);
             k.upgradeCover = Ui("Upgrade Cover", canvas);
             k.textTotalCoin = Text("Coins", canvas); k.textTotalGem = Text("Gems", canvas); k.textSword = Text("Swords", canvas);
             k.canvasNotification = Ui("Not Enough Coins", canvas, false);
@@ -139,12 +151,20 @@ public static class MenuScenes
             k.imageFocus = new GameObject[10];
             for (int i = 0; i < 10; i++)
             {
-                var slot = Ui("Skill " + i, canvas);
+                int id = i;
+                var slot = Button("Skill " + i, canvas, () => k.SelectSkillButton(id));
+                if (i == 0) first = slot;
                 k.listTextLevelSkill.Add(Text("Level", slot.transform));
                 k.imageFocus[i] = Ui("Focus", slot.transform, false);
                 if (i < 9) k.coverSkill[i] = Ui("Cover " + i, canvas);
             }
         });
+        var t = TutorialScene.Continuation(a, canvas, (31, "Tap the first skill, Attack.", -1f), (32, "Tap Upgrade to learn it.", -1f),
+            (33, "Each level of a skill makes you stronger.", 1.5f), (34, "Go back to the map.", -1f));
+        TutorialScene.Done(first, t, 31);
+        TutorialScene.Done(upgrade, t, 32);
+        TutorialScene.Done(Button("Back", canvas, skills.BackToSelectMap), t, 34);
+        return skills;
     }
 
     public static UpgradeController Upgrade(GameAssets a)
@@ -230,6 +250,10 @@ public static class MenuScenes
         });
         Set(wheel, "pressSkinEvent", Ev());
         Set(wheel, "doneTurn", Ev(wheel.ResetSpining, wheel.CheckForHavingFreeTurn, controller.ShowInfo, () => wheel.effectReward.SetActive(false)));
+        var spin = Add<UnityEngine.UI.Button>(canvas.Find("Button Spin").gameObject, b => b.onClick.AddListener(wheel.PressSpin));
+        Button("Back", canvas, controller.ToSelectMap);
+        // The back tap needs no step of its own: the map moves the tutorial on from step 44.
+        TutorialScene.Done(spin, TutorialScene.Continuation(a, canvas, (43, "Tap Spin to turn the wheel.", -1f), (44, "Go back to the map.", -1f)), 43);
         return wheel;
     }
 
@@ -261,8 +285,9 @@ public static class MenuScenes
             g.messageText.gameObject.SetActive(false);
             g.requestFinishedEvent = Ev(c.ShowInfo);
         });
-        Set(s.giftCode, "productUUID", "legendary-warrior");
-        Set(s.giftCode, "jsonData", "{\"product_uuid\":\"legendary-warrior\",\"code\":\"");
+        const string product = "game-product-1";
+        Set(s.giftCode, "productUUID", product);
+        Set(s.giftCode, "jsonData", "{\"product_uuid\":\"" + product + "\",\"code\":\"");
         return s;
     }
 }
