@@ -128,7 +128,7 @@ public partial class GameplayScene
         boss.flashEffect = Go("Flash", group.transform, false).transform;
         Add<DisableObject>(boss.flashEffect.gameObject, d => d.existTime = 0.5f);
         var ball = BossHit("Fire Ball", group.transform, 0.8f, 0.8f, 0f, 55, 2.5f);
-        var fireBall = Add<FireBallBoss4>(ball, f => { f.boss4Trans = boss.transform; f.root = group.transform; f.speedX0 = 7f; f.speedY0 = 5f; f.gravity = -8f; f.firePosition = new Vector3(1f, 2f, 0); });
+        var fireBall = Add<FireBallBoss4>(ball, f => { f.boss4Trans = boss.transform; f.root = group.transform; f.speedX0 = 2f; f.speedY0 = 1.5f; f.gravity = -8f; f.firePosition = new Vector3(1f, 2f, 0); });
         Set(boss, "fireBall", Ev(fireBall.EnableBall));
         boss.skyStone = new GameObject[3];
         for (int i = 0; i < 3; i++)

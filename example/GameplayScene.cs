@@ -81,6 +81,9 @@ public partial class GameplayScene
         Set(gc, "winEvent", Ev(() => win.gameObject.SetActive(true), win.OpenPopUp, rate.FinishedAGame));
         Set(gc, "loseEvent", Ev(() => lose.gameObject.SetActive(true), lose.OpenPopUp));
         Set(gc, "pauseEvent", Ev(() => pause.SetActive(true)));
+        Button("Resume", pause.transform, gc.ResumeGame, () => pause.SetActive(false));
+        // Tampered obscured values are caught in the level only (the detector stops on its destroy).
+        Add<CheatingDetector>(Go("Cheating Detector"));
         gc.listItems = new List<ItemRate>
         {
             Item("Coin", Bonus.COIN, 0, 0, 40), Item("Exp", Bonus.EXP, 0, 0, 25), Item("Health", Bonus.HEALTH, 20, 0, 15),
@@ -197,6 +200,7 @@ public partial class GameplayScene
         hero.armorBoost = Go("Armor Boost", go.transform, false);
         hero.speedBoost = Go("Speed Boost", go.transform, false);
         hero.critBoost = Go("Crit Boost", go.transform, false);
+        foreach (var aura in new[] { hero.damageBoost, hero.armorBoost, hero.speedBoost, hero.critBoost }) Add<DisableObject>(aura, d => d.existTime = 1f);
 
         hero.textLevel = Text("Level", hud.transform);
         hero.playerExpBar = Image("Exp Bar", hud.transform, 0f);

@@ -274,6 +274,7 @@ public static class MenuScenes
         c.textTotalCoin = Text("Coins", canvas); c.textTotalGem = Text("Gems", canvas); c.textCurrentSword = Text("Swords", canvas);
         c.coinFrame = Ui("Coin Page", canvas, false); c.gemFrame = Ui("Gem Page", canvas, false);
         c.canvasConfirm = Ui("Confirm", canvas, false); c.textConfirm = Text("Confirm Text", c.canvasConfirm.transform);
+        Button("Yes", c.canvasConfirm.transform, c.Confirm, () => c.canvasConfirm.SetActive(false));
         c.canvasLackGemNotify = Ui("Not Enough Gems", canvas, false);
         c.showCoinFirst = Ev(() => c.coinFrame.SetActive(true));
         c.showGemFirst = Ev(() => c.gemFrame.SetActive(true));

@@ -99,23 +99,30 @@ public class TutorialScene
         s.steps[ToMap + 1] = Ui("Step " + (ToMap + 1), stepParent, false);
         t.tutorialSteps = s.steps;
 
-        // The controls: each button hands its press to the player and to the step's check.
-        s.left = Button("Left", canvas, player.PointerDownLeft, () => t.PressMove(true));
-        s.right = Button("Right", canvas, player.PointerDownRight, () => t.PressMove(false));
+        // The dialog opens, the controls show for the lessons and hide as the boss comes.
+        OnShow(t, Intro, t.InitConversation);
+        OnShow(t, MoveLeft, t.ShowControlPanel);
+        OnShow(t, Boss, t.HideController, t.ShowDialogPanel);
+
+        // The controls: each button hands its press to the player, and to a step's check only
+        // while the step that asks for it is shown.
+        bool Shows(int step) { return s.steps[step].activeSelf; }
+        s.left = Button("Left", canvas, player.PointerDownLeft, () => { if (Shows(MoveLeft)) t.PressMove(true); });
+        s.right = Button("Right", canvas, player.PointerDownRight, () => { if (Shows(MoveRight)) t.PressMove(false); });
         s.release = Button("Release", canvas, player.PointerUp);
         s.jump = Button("Jump", canvas, () =>
         {
             bool held = player.leftDowned || player.rightDowned;
             player.EventTriggerJump();
-            if (held && player.currentState == player.playerEmptyState) t.Jumped(player.trans.localScale.x < 0);
+            if (held && player.currentState == player.playerEmptyState && Shows(Jump)) t.Jumped(player.trans.localScale.x < 0);
         });
         s.attack = Button("Attack", canvas, player.Attack);
         for (int i = 0; i < 4; i++)
         {
             int k = i + 1;
-            s.skills[i] = Button("Skill " + k, canvas, () => player.EventTriggerSkill(k), () => t.PressSkill(k));
+            s.skills[i] = Button("Skill " + k, canvas, () => player.EventTriggerSkill(k), () => { if (Shows(Skills)) t.PressSkill(k); });
         }
-        Add<AnimationEvents>(hero, e => e.methods = new[] { Ev(t.FinishedCombo) });
+        Add<AnimationEvents>(hero, e => e.methods = new[] { Ev(() => { if (Shows(Combo)) t.FinishedCombo(); }) });
 
         // The training creeps come when their step shows.
         var creepGroup = Ui("Creeps", s.steps[Creeps].transform);

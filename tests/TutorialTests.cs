@@ -135,6 +135,20 @@ public class TutorialTests : GameTest
 
     // ---------- the rules it rests on ----------
 
+    [Fact]
+    public void AnEarlyOrWrongTapNeitherMovesNorLocksAStep()
+    {
+        Load();
+        Hold(scene.left, 0.2f);
+        Assert.True(Engine.RunUntil(() => At(TutorialScene.MoveLeft), 2f));
+        Hold(scene.right, 0.2f);
+        Engine.RunUntil(() => { scene.attack.Press(); return false; }, 2.5f);
+        Engine.Run(1.5f);
+        Assert.True(At(TutorialScene.MoveLeft));
+        Hold(scene.left, 0.2f);
+        Assert.True(Engine.RunUntil(() => At(TutorialScene.MoveRight), 1f));
+    }
+
     /// <summary>The player's hit zone comes on with the creep in front of it.</summary>
     void Swing(Tutorial.EnemyController creep)
     {
