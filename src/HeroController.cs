@@ -1104,11 +1104,10 @@ public class HeroController : MonoBehaviour
 
     void GetSkill1Damage()
     {
-        // Skill damage is added here and subtracted in DisableSkill1, so the animation must fire
-        // both events or the damage stays raised.
-        damage += heroStaff.Skill1Damage;
+        // Skill damage is added to this hit's damage only, so a hit that cuts the animation short
+        // before DisableSkill1 leaves the hero's damage as it was.
         isStrikeHit = true;
-        alternativeDamage = damage;
+        alternativeDamage = damage + heroStaff.Skill1Damage;
     }
 
     void EnableSkill1()
@@ -1122,7 +1121,7 @@ public class HeroController : MonoBehaviour
 
     void DisableSkill1()
     {
-        damage -= heroStaff.Skill1Damage;
+        alternativeDamage = damage;
     }
 
     void MakeSkill1ASound()
@@ -1173,9 +1172,8 @@ public class HeroController : MonoBehaviour
 
     void GetSkill2Damage()
     {
-        damage += heroStaff.Skill2Damage;
         isStrikeHit = true;
-        alternativeDamage = damage;
+        alternativeDamage = damage + heroStaff.Skill2Damage;
     }
 
     void EnableSkill2()
@@ -1185,7 +1183,7 @@ public class HeroController : MonoBehaviour
 
     void DisableSkill2()
     {
-        damage -= heroStaff.Skill2Damage;
+        alternativeDamage = damage;
     }
 
     public void EventTriggerSkill3()
@@ -1230,13 +1228,12 @@ public class HeroController : MonoBehaviour
 
     void EnableSkill3()
     {
-        damage += heroStaff.Skill3Damage;
-        alternativeDamage = damage;
+        alternativeDamage = damage + heroStaff.Skill3Damage;
     }
 
     void DisableSkill3()
     {
-        damage -= heroStaff.Skill3Damage;
+        alternativeDamage = damage;
     }
 
     public void EventTriggerSkill4()

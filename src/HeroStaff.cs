@@ -294,24 +294,25 @@ public class HeroStaff : ScriptableObject
         }
         set
         {
+            int gained = Mathf.Min(value, 25) - Level;
             level = (ObscuredInt)value;
             if (level > 25)
             {
                 level = (ObscuredInt)25;
             }
             PlayerPrefs.SetInt("level", level);
-            // Level is clamped to 25 before it is stored, so every stat below is rebuilt from the
-            // capped value. These lines overwrite Damage, Armor, CritChance, MaxHealth and
-            // MoveSpeed outright, which wipes any passive or suit bonus added earlier. At level 3:
-            // damage 69, armor 8, crit 5.6, max health 1300, level exp 1600, speed 2.8.
-            Damage = 60 + level * 3;
-            Armor = 5 + level * 1;
-            CritChance = 5 + level * 0.2f;
-            MaxHealth = 1000 + level * 100;
+            // Level is clamped to 25 before it is stored, so the gain below is that of the capped
+            // value. Each level adds its own gain to Damage, Armor, CritChance, MaxHealth and
+            // MoveSpeed, on top of any passive or suit bonus added earlier. From level 1 to 3 on
+            // the base stats: damage 69, armor 8, crit 5.6, max health 1300, level exp 1600, speed 2.8.
+            Damage += gained * 3;
+            Armor += gained * 1;
+            CritChance += gained * 0.2f;
+            MaxHealth += gained * 100;
             // Experience needed grows with the square of the next level. Level 1 needs 100*2*2 =
             // 400, and level 25 needs 100*26*26 = 67600.
             LevelExp = 100 * (level + 1) * (level + 1);
-            MoveSpeed = level * 0.1f + 2.5f;
+            MoveSpeed += gained * 0.1f;
         }
     }
 

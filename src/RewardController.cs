@@ -28,7 +28,12 @@ public class RewardController : MonoBehaviour {
     {
         StartCoroutine(questData.CheckForHasQuestFinished());
         StartCoroutine(UpdateQuestView());
+        GetSystemTime();
         ShowInfo();
+        if (gameData.CurrentSword < gameData.MaxSword)
+        {
+            StartCoroutine(SwordTimer());
+        }
     }
 
     /// <summary>

@@ -377,16 +377,16 @@ public class SelectMapController : MonoBehaviour
     }
 
 	/// <summary>
-	/// Check is exactly next day
+	/// Check is a later day
 	/// </summary>
 	/// <param name="current"> date time now</param>
 	/// <param name="lastSaved"> latest save date time</param>
-	/// <returns>true if current is the day after lastSaved</returns>
+	/// <returns>true if current is any calendar day after lastSaved</returns>
 	private bool IsTheNextDay(DateTime current, DateTime lastSaved)
 	{
-		// True only for the calendar day directly after the save; a gap of two or more days gives
-		// false, so the online timer is not reset.
-		return lastSaved.Date.AddDays(1) == current.Date;
+		// True for the day after the save and for any later day, so a gap of two or more days
+		// resets the online timer too.
+		return lastSaved.Date < current.Date;
 	}
 
 	/// <summary>

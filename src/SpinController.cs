@@ -17,6 +17,9 @@ public class SpinController : MonoBehaviour {
 
 	void Awake()
 	{
+		// The time up to now is counted here and marked; OnDestroy counts the time on this screen.
+		GetSystemTime();
+		gameData.SavedLastTime(DateTime.Now);
 		ShowInfo();
 	}
 
@@ -59,10 +62,12 @@ public class SpinController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Saves the exit time so GetSystemTime can work out sword regeneration on the next visit.
+	/// Counts the swords due for the time on this screen, which has no countdown of its own, then
+	/// saves the exit time so GetSystemTime can work out sword regeneration on the next visit.
 	/// </summary>
 	private void OnDestroy()
 	{
+		GetSystemTime();
 		DateTime cur = DateTime.Now;
 		gameData.SavedLastTime(cur);
 	}

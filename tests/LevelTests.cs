@@ -147,6 +147,18 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void AHitDuringASkillLeavesTheHerosDamageAsItWas()
+    {
+        Load(1, a => a.heroStaff.LevelSkill1 = 1);
+        int damage = hero.Damage;
+        hero.EventTriggerSkill1();
+        Engine.Run(0.15f);
+        scene.playerHealth.ChangingHealth(-20);
+        Engine.Run(1f);
+        Assert.Equal(damage, hero.Damage);
+    }
+
+    [Fact]
     public void TappedAttacksChainTheComboAndASkillWaitsForItsCooldown()
     {
         Load(1, a => a.heroStaff.LevelSkill1 = 1);

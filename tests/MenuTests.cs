@@ -192,6 +192,17 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void OnlineGiftsComeBackOnAnyLaterDay()
+    {
+        assets.gameData.NextOnlineMilestone = assets.gameData.onlineGifts.Count;
+        assets.gameData.SavedLastTime(DateTime.Now.AddDays(-3));
+        MenuScenes.SelectMap s = null;
+        Show(1, () => s = MenuScenes.Map(assets));
+        Assert.Equal(0, assets.gameData.NextOnlineMilestone);
+        Assert.True(s.map.onlineGiftBox.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void BoostersArePaidOrTakenFromStockRefundedAndConsumedAtTheStart()
     {
         assets.gameData.healthBoosterOnStart.OwnedNum = 1;

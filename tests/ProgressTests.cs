@@ -55,6 +55,17 @@ public class ProgressTests : GameTest
     }
 
     [Fact]
+    public void ALevelUpAddsItsGainOnTopOfALearnedSkill()
+    {
+        var skills = Show(3, MenuScenes.Skills);
+        skills.SelectSkillButton(0);
+        skills.UpgradeSkill();
+        Assert.Equal(66, assets.heroStaff.Damage);
+        assets.heroStaff.UpLevel();
+        Assert.Equal(69, assets.heroStaff.Damage);
+    }
+
+    [Fact]
     public void TheSuitIsUpgradedWithCoinsOrGemsUpToItsTop()
     {
         var upgrade = Show(4, MenuScenes.Upgrade);
@@ -106,6 +117,25 @@ public class ProgressTests : GameTest
         Assert.False(kill.buttonGetReward.gameObject.activeSelf);
         Assert.True(assets.questData.listQuest[0].GotReward);
         Assert.Equal("2500", rewards.textTotalCoin.text);
+    }
+
+    [Fact]
+    public void TheRewardsAndWheelScreensCountTheSwordsDueAndTheRewardsTimerRuns()
+    {
+        SceneKit.RegisterScenes(assets);
+        foreach (int screen in new[] { 5, 6 })
+        {
+            Engine.LoadScene(10);
+            assets.gameData.CurrentSword = 7;
+            assets.gameData.SwordTimer = 5;
+            assets.gameData.SavedLastTime(System.DateTime.Now.AddSeconds(-10));
+            Engine.LoadScene(screen);
+            Engine.Run(1.5f);
+            Assert.Equal("8/10", GameObject.Find("Swords").GetComponent<UnityEngine.UI.Text>().text);
+        }
+        Engine.LoadScene(5);
+        Engine.Run(1.5f);
+        Assert.StartsWith("04:5", GameObject.Find("Sword Timer").GetComponent<UnityEngine.UI.Text>().text);
     }
 
     [Fact]
