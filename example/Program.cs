@@ -129,10 +129,11 @@ public static class Program
     {
         var words = line.Split(' ', 2);
         string rest = words.Length > 1 ? words[1].Trim() : "";
-        if (line.Contains('>'))
+        int arrow = line.IndexOf('>');
+        if (arrow >= 0)
         {
-            var name = line.Substring(0, line.IndexOf('>')).Trim();
-            var call = line.Substring(line.IndexOf('>') + 1).Trim().Split(' ', 2);
+            var name = line.Substring(0, arrow).Trim();
+            var call = line.Substring(arrow + 1).Trim().Split(' ', 2);
             var target = GameObject.Find(name);
             if (!target) return "No active object " + name;
             foreach (var c in target.GetComponents<MonoBehaviour>())
@@ -155,7 +156,8 @@ public static class Program
         switch (words[0])
         {
             case "tap":
-                var button = GameObject.Find(rest) ? GameObject.Find(rest).GetComponent<UnityEngine.UI.Button>() : null;
+                var found = GameObject.Find(rest);
+                var button = found ? found.GetComponent<UnityEngine.UI.Button>() : null;
                 if (!button) return "No active button " + rest;
                 button.Press();
                 Engine.Step(2);

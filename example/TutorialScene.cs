@@ -79,10 +79,7 @@ public class TutorialScene
         Add<Tutorial.NPCFlipper>(npc, n => n.playerTrans = hero.transform);
 
         // The tutorial and its steps.
-        var t = s.tutorial = Add<Tutorial.Tutorial>(Go("Tutorial"));
-        t.gameData = a.gameData;
-        t.dialogContent = Text("Dialog", canvas);
-        t.animController = Animator(Ui("Tutorial UI", canvas), "TutorialUI");
+        var t = s.tutorial = TutorialWithDialog(a, canvas);
         var stepParent = Ui("Steps", canvas).transform;
         s.steps = new GameObject[ToMap + 2];
         s.steps[Intro] = Step(t, stepParent, Intro, "Welcome, warrior! Let us learn to fight.", 1f);
@@ -95,9 +92,9 @@ public class TutorialScene
         s.steps[Boss] = Step(t, stepParent, Boss, "Something is coming...", 3f);
         for (int i = Boss + 1; i < ToMap; i++) s.steps[i] = Step(t, stepParent, i, "Story " + i, 0.2f);
         s.steps[ToMap] = Step(t, stepParent, ToMap, "To the map!");
-        s.steps[ToMap].GetComponent<OnActivitiveChange>().onEnableEvent[0].AddListener(() => { t.DoneAStep(0); t.LoadScene(1); });
         s.steps[ToMap + 1] = Ui("Step " + (ToMap + 1), stepParent, false);
         t.tutorialSteps = s.steps;
+        OnShow(t, ToMap, () => { t.DoneAStep(0); t.LoadScene(1); });
 
         // The dialog opens, the controls show for the lessons and hide as the boss comes.
         OnShow(t, Intro, t.InitConversation);
@@ -184,10 +181,7 @@ public class TutorialScene
     /// </summary>
     public static Tutorial.Tutorial Continuation(GameAssets a, Transform canvas, params (int step, string line, float autoNext)[] shown)
     {
-        var t = Add<Tutorial.Tutorial>(Go("Tutorial"));
-        t.gameData = a.gameData;
-        t.dialogContent = Text("Dialog", canvas);
-        t.animController = Animator(Ui("Tutorial UI", canvas), "TutorialUI");
+        var t = TutorialWithDialog(a, canvas);
         var parent = Ui("Steps", canvas).transform;
         t.tutorialSteps = new GameObject[46];
         for (int i = 0; i < 46; i++)
@@ -195,6 +189,16 @@ public class TutorialScene
             var s = System.Array.Find(shown, x => x.step == i);
             t.tutorialSteps[i] = s.line != null ? Step(t, parent, i, s.line, s.autoNext) : Ui("Step " + i, parent, false);
         }
+        return t;
+    }
+
+    /// <summary>The Tutorial object with its dialog text and the animator of its panels on the canvas.</summary>
+    static Tutorial.Tutorial TutorialWithDialog(GameAssets a, Transform canvas)
+    {
+        var t = Add<Tutorial.Tutorial>(Go("Tutorial"));
+        t.gameData = a.gameData;
+        t.dialogContent = Text("Dialog", canvas);
+        t.animController = Animator(Ui("Tutorial UI", canvas), "TutorialUI");
         return t;
     }
 

@@ -294,13 +294,14 @@ public class HeroStaff : ScriptableObject
         }
         set
         {
-            int gained = Mathf.Min(value, 25) - Level;
+            int before = Level;
             level = (ObscuredInt)value;
             if (level > 25)
             {
                 level = (ObscuredInt)25;
             }
             PlayerPrefs.SetInt("level", level);
+            int gained = level - before;
             // Level is clamped to 25 before it is stored, so the gain below is that of the capped
             // value. Each level adds its own gain to Damage, Armor, CritChance, MaxHealth and
             // MoveSpeed, on top of any passive or suit bonus added earlier. From level 1 to 3 on
