@@ -22,8 +22,7 @@ public static class MenuScenes
             h.vibrateIcon = Image("Vibrate", canvas.transform);
         });
         sound.onChangeSetting.AddListener(home.SetButtonSettingState);
-        var back = Add<CatchDeviceBackEvent>(Go("Back Button"));
-        Set(back, "backEvent", Ev(home.QuitGame));
+        BackKey(home.QuitGame);
         return home;
     }
 
@@ -43,6 +42,7 @@ public static class MenuScenes
         var map = s.map = Add<SelectMapController>(Go("Select Map"));
         map.heroStaff = a.heroStaff; map.levelData = a.levelData; map.gameData = a.gameData; map.questData = a.questData;
         map.soundManager = sound;
+        var backKey = BackKey(map.BackToHome);
         var onlineManager = Engine.Prefab("Bonus Online Manager");
         Add<BonusOnlineManager>(onlineManager, b => b.gameData = a.gameData);
         map.bonusOnlineManager = onlineManager;
@@ -53,7 +53,7 @@ public static class MenuScenes
         map.imageHealthButton = Image("Health", info); map.imageDamageButton = Image("Damage", info);
         map.imageArmorButton = Image("Armor", info); map.imageSpeedButton = Image("Speed", info);
         map.powerUpInfo = Text("Booster Info", info);
-        map.startCover = Ui("Start Cover", info);
+        map.startCover = Ui("Start Cover", info, false);
         map.textExpReward = Text("Exp Reward", info); map.textCoinReward = Text("Coin Reward", info);
         map.playerName = Text("Name", canvas); map.textAbility = Text("Ability", canvas); map.textLevel = Text("Level", canvas);
         map.imageHead = Image("Head", canvas); map.spriteHead = Sprites("Head ", 6);
@@ -74,6 +74,7 @@ public static class MenuScenes
             map.fxRewardEffect[i] = Ui("Gift Effect " + i, map.popupOnlineReward.transform, false);
         }
         map.spriteGift = Sprites("Gift ", 8);
+        Button("Got it!", map.popupOnlineReward.transform, () => map.popupOnlineReward.SetActive(false), map.ShowInfo);
         map.questNotify = Ui("Quest Notify", canvas, false);
         map.upgradeNotify = Ui("Upgrade Notify", canvas, false);
         map.skillNotify = Ui("Skill Notify", canvas, false);
@@ -84,12 +85,13 @@ public static class MenuScenes
         {
             var button = Ui("Level " + (i + 1), map.rectBackground, false);
             int k = i;
+            Add<UnityEngine.UI.Button>(button, b => b.onClick.AddListener(() => map.SelectLevel(k + 1)));
             map.level[i] = Add<LevelButton>(button, l => { l.image = Image("Image", button.transform); l.image.raycastTarget = false; l.wonFlag = Ui("Won", button.transform, false); });
         }
         map.lightCurrent = Ui("Light Current", canvas).transform;
 
         // The tutorial goes on here: to the skills and back, its gift, to the wheel and back, its end.
-        var t = TutorialScene.Continuation(a, canvas, (30, "Tap Skills to learn your first skill.", -1f),
+        var t = TutorialScene.Continuation(a, canvas, backKey, (30, "Tap Skills to learn your first skill.", -1f),
             (36, "Well done! Here is a gift for you.", 1f), (37, "2000 coins and a level up!", 1.5f), (38, "Now try your luck on the wheel.", 1f),
             (39, "Tap Lucky Wheel.", -1f), (45, "You are ready. Choose a level and fight!", -1f));
         TutorialScene.Done(Button("Skills", canvas, map.ToSkillSystem), t, 30);
@@ -123,9 +125,11 @@ public static class MenuScenes
     public static HelpController Help(GameAssets a)
     {
         MainCamera();
+        SoundManager(a);
         var canvas = Ui("Canvas").transform;
         return Add<HelpController>(Go("Help"), h =>
         {
+            BackKey(h.BackToSelectMap);
             h.gameData = a.gameData;
             h.scrollBar = Add<Scrollbar>(Ui("Pages", canvas));
             h.textTotalCoin = Text("Coins", canvas); h.textTotalGem = Text("Gems", canvas); h.textCurrentSword = Text("Swords", canvas);
@@ -144,7 +148,8 @@ public static class MenuScenes
             k.textSkillName = Text("Name", canvas); k.textSkillInfo = Text("Info", canvas); k.textSkillStaff = Text("Bonus", canvas);
             upgrade = Button("Upgrade", canvas, k.UpgradeSkill);
             k.textUpgradePrice = Text("Price", canvas); k.btnUpgrade = upgrade.gameObject; k.textCondition = Text("Condition", canvas);
-            k.upgradeCover = Ui("Upgrade Cover", canvas);
+            k.upgradeCover = Image("Upgrade Cover", canvas).gameObject;
+            ((RectTransform)k.upgradeCover.transform).sizeDelta = new Vector2(200, 80);
             k.textTotalCoin = Text("Coins", canvas); k.textTotalGem = Text("Gems", canvas); k.textSword = Text("Swords", canvas);
             k.canvasNotification = Ui("Not Enough Coins", canvas, false);
             k.coverSkill = new GameObject[9];
@@ -159,7 +164,7 @@ public static class MenuScenes
                 if (i < 9) k.coverSkill[i] = Ui("Cover " + i, canvas);
             }
         });
-        var t = TutorialScene.Continuation(a, canvas, (31, "Tap the first skill, Attack.", -1f), (32, "Tap Upgrade to learn it.", -1f),
+        var t = TutorialScene.Continuation(a, canvas, BackKey(skills.BackToSelectMap), (31, "Tap the first skill, Attack.", -1f), (32, "Tap Upgrade to learn it.", -1f),
             (33, "Each level of a skill makes you stronger.", 1.5f), (34, "Go back to the map.", -1f));
         TutorialScene.Done(first, t, 31);
         TutorialScene.Done(upgrade, t, 32);
@@ -174,6 +179,7 @@ public static class MenuScenes
         var canvas = Ui("Canvas").transform;
         return Add<UpgradeController>(Go("Upgrade"), u =>
         {
+            BackKey(u.BackToSelectMap);
             u.heroStaff = a.heroStaff; u.gameData = a.gameData; u.soundManager = sound;
             u.playerName = Text("Name", canvas); u.coinNeed = Text("Coin Need", canvas); u.gemNeed = Text("Gem Need", canvas);
             u.textTotalCoin = Text("Coins", canvas); u.textTotalGem = Text("Gems", canvas); u.textSword = Text("Swords", canvas);
@@ -194,8 +200,10 @@ public static class MenuScenes
     public static RewardController Rewards(GameAssets a)
     {
         MainCamera();
+        SoundManager(a);
         var canvas = Ui("Canvas").transform;
         var r = Add<RewardController>(Go("Rewards"));
+        BackKey(r.BackToSelectMap);
         r.questData = a.questData; r.gameData = a.gameData; r.heroStaff = a.heroStaff;
         r.killBoss = Sprite.Create("Kill Boss"); r.killCreep = Sprite.Create("Kill Creep"); r.upLevel = Sprite.Create("Up Level");
         r.useSpin = Sprite.Create("Use Spin"); r.upgradeHero = Sprite.Create("Upgrade Hero"); r.learnSkill = Sprite.Create("Learn Skill");
@@ -209,10 +217,11 @@ public static class MenuScenes
             r.listQuest.Add(Add<QuestItem>(row, q =>
             {
                 q.rewardController = r;
-                q.buttonGetReward = Add<UnityEngine.UI.Button>(Ui("Get Reward", row.transform), b => { b.enabled = false; b.onClick.AddListener(() => r.GetReward(k)); });
+                q.buttonGetReward = Add<UnityEngine.UI.Button>(Ui("Get Reward " + k, row.transform), b => { b.enabled = false; b.onClick.AddListener(() => r.GetReward(k)); });
                 q.buttonFinished = Ui("Finished", row.transform); q.buttonNotFinished = Ui("Not Finished", row.transform, false);
                 q.questContent = Text("Content", row.transform); q.questIcon = Image("Icon", row.transform);
                 q.rewardValue = Text("Reward", row.transform); q.rewardIcon = Image("Reward Icon", row.transform);
+                q.rewardIcon.raycastTarget = false;
             }));
         }
         return r;
@@ -221,6 +230,7 @@ public static class MenuScenes
     public static SpinWheel Wheel(GameAssets a)
     {
         MainCamera();
+        SoundManager(a);
         var canvas = Ui("Canvas").transform;
         foreach (var frame in new[] { "Gem Frame", "Coin Frame", "Sword Frame", "Button Spin" }) Ui(frame, canvas).transform.localPosition = new Vector3(3, 4, 0);
         var controller = Add<SpinController>(Go("Spin Controller"), c =>
@@ -251,9 +261,11 @@ public static class MenuScenes
         Set(wheel, "pressSkinEvent", Ev());
         Set(wheel, "doneTurn", Ev(wheel.ResetSpining, wheel.CheckForHavingFreeTurn, controller.ShowInfo, () => wheel.effectReward.SetActive(false)));
         var spin = Add<UnityEngine.UI.Button>(canvas.Find("Button Spin").gameObject, b => b.onClick.AddListener(wheel.PressSpin));
-        Button("Back", canvas, controller.ToSelectMap);
+        var back = Button("Back", canvas, controller.ToSelectMap);
         // The back tap needs no step of its own: the map moves the tutorial on from step 44.
-        TutorialScene.Done(spin, TutorialScene.Continuation(a, canvas, (43, "Tap Spin to turn the wheel.", -1f), (44, "Go back to the map.", -1f)), 43);
+        var t = TutorialScene.Continuation(a, canvas, BackKey(controller.ToSelectMap), (43, "Tap Spin to turn the wheel.", -1f), (44, "Go back to the map.", -1f));
+        TutorialScene.Done(spin, t, 43);
+        TutorialScene.Lift(back, t, 44);
         return wheel;
     }
 
@@ -268,9 +280,11 @@ public static class MenuScenes
     {
         var s = new Shop();
         MainCamera();
+        SoundManager(a);
         var canvas = Ui("Canvas").transform;
         var c = s.convertor = Add<ConvertorController>(Go("Convertor"));
         c.gameData = a.gameData;
+        BackKey(c.Back);
         c.textTotalCoin = Text("Coins", canvas); c.textTotalGem = Text("Gems", canvas); c.textCurrentSword = Text("Swords", canvas);
         c.coinFrame = Ui("Coin Page", canvas, false); c.gemFrame = Ui("Gem Page", canvas, false);
         c.canvasConfirm = Ui("Confirm", canvas, false); c.textConfirm = Text("Confirm Text", c.canvasConfirm.transform);

@@ -91,7 +91,9 @@ public static class Program
         SceneKit.RegisterScenes(GameAssets.Load());
         Engine.LoadScene(0);
         var shown = new Dictionary<UnityEngine.UI.Text, string>();
-        int errors = 0;
+        // The panels: the screen's objects that were hidden when it first printed, as notices and pop-ups.
+        var panels = new Dictionary<GameObject, bool>();
+        int errors = 0, storePages = 0;
         void Print()
         {
             Console.WriteLine("Scene " + Application.loadedLevel);
@@ -100,6 +102,15 @@ public static class Program
                 if (!text.isActiveAndEnabled || (shown.TryGetValue(text, out var was) && was == text.text)) continue;
                 Console.WriteLine(text.name + ": " + (shown[text] = text.text));
             }
+            var ui = new List<GameObject>();
+            void Walk(Transform t) { if (t is RectTransform) ui.Add(t.gameObject); foreach (Transform child in t) Walk(child); }
+            foreach (var root in UnityEngine.Object.FindObjectsOfType<Component>().Select(c => c.transform.root).Distinct()) Walk(root);
+            foreach (var panel in ui)
+            {
+                if (!panels.TryGetValue(panel, out var was)) { if (!panel.activeSelf) panels[panel] = false; continue; }
+                if (was != panel.activeSelf) Console.WriteLine(((panels[panel] = panel.activeSelf) ? "shown: " : "hidden: ") + panel.name);
+            }
+            for (; storePages < AndroidNativeUtility.OpenedRatingPages.Count; storePages++) Console.WriteLine("store page opened");
             foreach (var e in Engine.Errors.Skip(errors)) Console.WriteLine("Error: " + e.Message);
             errors = Engine.Errors.Count;
         }
@@ -122,8 +133,10 @@ public static class Program
     /// <summary>
     /// One action of the player: "OBJECT > METHOD [ARG]" calls that public method of a component on
     /// the active object of that name, as a button's click entry does; "tap OBJECT" clicks its
-    /// Button; "key NAME" presses a key for a frame; "wait SECONDS" runs the frames; "play" fights
-    /// the loaded level to its win or lose screen. Tells why it can't be carried out, or null.
+    /// Button; "type OBJECT TEXT" fills its text, as the keyboard fills an input field; "key NAME"
+    /// presses a key for a frame; "wait SECONDS" runs the frames (and lets real time pass for a
+    /// request to a server still in flight); "play" fights the loaded level to its win or lose
+    /// screen. Tells why it can't be carried out, or null.
     /// </summary>
     static string Act(string line)
     {
@@ -162,6 +175,12 @@ public static class Program
                 button.Press();
                 Engine.Step(2);
                 return null;
+            case "type":
+                var field = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.isActiveAndEnabled && rest.StartsWith(t.name + " ")).OrderByDescending(t => t.name.Length).FirstOrDefault();
+                if (!field) return "No active text field in " + rest;
+                field.text = rest.Substring(field.name.Length + 1);
+                Engine.Step(2);
+                return null;
             case "key":
                 if (!Enum.TryParse(rest, true, out KeyCode key)) return "No key " + rest;
                 Engine.PressKey(key);
@@ -169,7 +188,12 @@ public static class Program
                 return null;
             case "wait":
                 if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return "Not a number of seconds: " + rest;
-                Engine.Run(seconds);
+                var realEnd = DateTime.UtcNow.AddSeconds(5);
+                Engine.RunUntil(() =>
+                {
+                    if (BestHTTP.HTTPManager.RequestsInFlight > 0 && DateTime.UtcNow < realEnd) System.Threading.Thread.Sleep(5);
+                    return false;
+                }, seconds);
                 return null;
             case "play":
                 var scene = GameplayScene.Current;

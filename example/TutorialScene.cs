@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.UI;
 using static SceneKit;
 
 /// <summary>
@@ -177,9 +178,12 @@ public class TutorialScene
     /// The tutorial's part on the map (1), the skill system (3) or the lucky wheel (6), as those
     /// scene files hold it: the Tutorial object with the steps shown on that screen (the others
     /// stay empty). A step with a delay moves on by itself; one without waits for the tap that
-    /// Done wires to the screen's own control.
+    /// Done wires to the screen's own control. Each step but the last (45) is a shade over the
+    /// whole screen, lifted above the screen's controls as it shows, so that no other tap reaches
+    /// them, and the screen's back key rests while it shows; Lift raises the control that a step
+    /// asks for above the shade.
     /// </summary>
-    public static Tutorial.Tutorial Continuation(GameAssets a, Transform canvas, params (int step, string line, float autoNext)[] shown)
+    public static Tutorial.Tutorial Continuation(GameAssets a, Transform canvas, Behaviour backKey, params (int step, string line, float autoNext)[] shown)
     {
         var t = TutorialWithDialog(a, canvas);
         var parent = Ui("Steps", canvas).transform;
@@ -188,6 +192,10 @@ public class TutorialScene
         {
             var s = System.Array.Find(shown, x => x.step == i);
             t.tutorialSteps[i] = s.line != null ? Step(t, parent, i, s.line, s.autoNext) : Ui("Step " + i, parent, false);
+            if (s.line == null || i == 45) continue;
+            Add<Image>(t.tutorialSteps[i], shade => shade.rectTransform.sizeDelta = new Vector2(1e5f, 1e5f));
+            OnShow(t, i, parent.SetAsLastSibling, () => backKey.enabled = false);
+            t.tutorialSteps[i].GetComponent<OnActivitiveChange>().onDisableEvent = new[] { Ev(() => backKey.enabled = true) };
         }
         return t;
     }
@@ -205,7 +213,14 @@ public class TutorialScene
     /// <summary>A tap on the control moves the tutorial on only while the step that asks for it is shown.</summary>
     public static void Done(UnityEngine.UI.Button control, Tutorial.Tutorial t, int step)
     {
+        Lift(control, t, step);
         control.onClick.AddListener(() => { if (t.tutorialSteps[step].activeSelf) t.DoneAStep(0); });
+    }
+
+    /// <summary>As the step shows, its TutorialController raises the control that it asks for above its shade.</summary>
+    public static void Lift(UnityEngine.UI.Button control, Tutorial.Tutorial t, int step)
+    {
+        OnShow(t, step, Add<TutorialController>(t.tutorialSteps[step], c => c.targetObject = control.transform).SetTargetAsLastSibling);
     }
 
     /// <summary>What a step does as it shows.</summary>

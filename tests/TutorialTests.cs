@@ -149,6 +149,21 @@ public class TutorialTests : GameTest
         Assert.True(Engine.RunUntil(() => At(TutorialScene.MoveRight), 1f));
     }
 
+    [Fact]
+    public void OnTheMapAControlThatTheStepDoesNotAskForIsNotReached()
+    {
+        SceneKit.RegisterScenes(assets);
+        assets.gameData.tutorialStep = 29;
+        Engine.LoadScene(1);
+        Assert.True(Engine.RunUntil(() => Shown(30), 1f));
+        Tap("Lucky Wheel");
+        Assert.Equal(1, Application.loadedLevel);
+        Assert.True(Shown(30));
+        Assert.False(ObscuredPrefs.GetBool("FinishedTutorial"));
+        Tap("Skills");
+        Assert.Equal(3, Application.loadedLevel);
+    }
+
     /// <summary>The player's hit zone comes on with the creep in front of it.</summary>
     void Swing(Tutorial.EnemyController creep)
     {

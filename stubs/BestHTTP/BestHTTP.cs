@@ -17,6 +17,10 @@ namespace BestHTTP
     {
         internal static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         public static readonly Dictionary<string, string> HostMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Host-facing (not BestHTTP API): the requests sent and not yet answered, so a host can let real time pass for them.</summary>
+        public static int RequestsInFlight { get { return inFlight; } }
+        static int inFlight;
+        internal static void Sending(int change) { System.Threading.Interlocked.Add(ref inFlight, change); }
 
         static HTTPManager()
         {
@@ -72,6 +76,7 @@ namespace BestHTTP
         public HTTPRequest Send()
         {
             State = HTTPRequestStates.Processing;
+            HTTPManager.Sending(1);
             Task.Run(Run);
             return this;
         }
@@ -104,6 +109,7 @@ namespace BestHTTP
             }
             catch (Exception e) { Exception = e; State = HTTPRequestStates.Error; Debug.Log("BestHTTP: " + e.Message); }
             Response = response;
+            HTTPManager.Sending(-1);
             Engine.OnMainThread(() => Callback?.Invoke(this, response));
         }
     }
