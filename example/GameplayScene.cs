@@ -80,7 +80,7 @@ public partial class GameplayScene
         var rate = Add<RateAsker>(Ui("Rate Popup", canvas.transform, false), r => r.gameData = a.gameData);
         Set(gc, "winEvent", Ev(() => win.gameObject.SetActive(true), win.OpenPopUp, rate.FinishedAGame));
         Set(gc, "loseEvent", Ev(() => lose.gameObject.SetActive(true), lose.OpenPopUp));
-        Set(gc, "pauseEvent", Ev(() => pause.SetActive(true)));
+        Set(gc, "pauseEvent", Ev(() => pause.SetActive(true), pause.transform.SetAsLastSibling));
         Button("Resume", pause.transform, gc.ResumeGame, () => pause.SetActive(false));
         // Tampered obscured values are caught in the level only (the detector stops on its destroy).
         Add<CheatingDetector>(Go("Cheating Detector"));

@@ -66,6 +66,20 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void ThePausePanelStopsTheGameAndResumeRunsItAgain()
+    {
+        Load(1);
+        Engine.Run(2f);
+        gc.InvokePauseEvent();
+        var pause = GameObject.Find("Pause Panel");
+        Assert.True(pause.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+        GameObject.Find("Resume").GetComponent<UnityEngine.UI.Button>().Press();
+        Assert.False(pause.activeSelf);
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
     public void CreepHitsThroughArmourKillTheHeroAndTheLoseScreenShowsHisExp()
     {
         Load(1, a => { a.heroStaff.MaxHealth = 69; a.heroStaff.CurrentExp = 100; });
