@@ -169,10 +169,18 @@ public partial class GameplayScene
         Animator(go, "Hero");
         Add<SkeletonAnimator>(go);
         Box(go, SceneKit.Hero, 0.8f, 2.2f);
+        // The health bar wakes before the hero, which hands it the maximum health as it wakes.
+        var hud = Ui("HUD", canvas);
+        var bar = Image("Health Bar", hud.transform);
+        var healthBar = Add<HealthBarController>(bar.gameObject, h =>
+        {
+            h.rectHealthBar = (RectTransform)Ui("Fill", bar.transform).transform;
+            h.rectShapeHealthBar = (RectTransform)Ui("Shape", bar.transform).transform;
+            h.speed1 = 0.5f;
+        });
         var hero = Add<HeroController>(go);
         var health = Add<PlayerHealth>(go);
         Add<GetBoughtPowers>(go, p => { p.healthFactor = 20; p.armorFactor = 20; p.damageFactor = 20; p.speedFactor = 20; });
-        var hud = Ui("HUD", canvas);
         var locks = new GameObject[4];
         for (int i = 0; i < 4; i++) locks[i] = Ui("Lock Skill " + (i + 1), hud.transform);
         Add<HeroAppear>(go, h =>
@@ -217,13 +225,6 @@ public partial class GameplayScene
         hero.textSkillCooldown = new[] { Text("Cooldown1", hud.transform), Text("Cooldown2", hud.transform), Text("Cooldown3", hud.transform), Text("Cooldown4", hud.transform) };
         hero.groupPowerUpIconManager = PowerUpIcons(hud.transform);
 
-        var bar = Image("Health Bar", hud.transform);
-        var healthBar = Add<HealthBarController>(bar.gameObject, h =>
-        {
-            h.rectHealthBar = (RectTransform)Ui("Fill", bar.transform).transform;
-            h.rectShapeHealthBar = (RectTransform)Ui("Shape", bar.transform).transform;
-            h.speed1 = 0.5f;
-        });
         Set(health, "heroStaff", a.heroStaff);
         Set(health, "healthBarController", healthBar);
         Set(health, "textRecoverHealth", Add<TextMesh>(Go("Recover Text", go.transform)));

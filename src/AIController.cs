@@ -63,8 +63,9 @@ public class AIController : MonoBehaviour
 
         RandomAppearPos();
         enableEvent.Invoke();
-        // Subscribed on every enable and unsubscribed only in AnimationDieEvent, so an object
-        // disabled any other way keeps its handler and gets a second one on the next enable.
+        // Unsubscribed in AnimationDieEvent; an object disabled any other way keeps its handler,
+        // so it is taken off first and each enable holds one.
+        GameController.instance.bossAppearEvent -= BossAppear;
         GameController.instance.bossAppearEvent += BossAppear;
     }
     public void SetStaffBaseOnLevel()

@@ -56,8 +56,9 @@ public class AICreep3 : MonoBehaviour
 		RandomAppearPos(); 
 		SetStaffBaseOnLevel();
 		enableEvent.Invoke();
-		// Subscribed on every enable but removed only in AnimationDieEvent, so other disables
-		// leave the handler attached.
+		// Removed in AnimationDieEvent; other disables leave the handler attached, so it is taken
+		// off first and each enable holds one.
+		GameController.instance.bossAppearEvent -= BossAppear;
 		GameController.instance.bossAppearEvent += BossAppear;
 	}
 

@@ -66,7 +66,8 @@ public class AICreep4 : MonoBehaviour {
         enableEvent.Invoke();       //validate boost Speed or Damage powerup
 
         // Unsubscribed in AnimationDieEvent; an enemy disabled by any other path keeps this
-        // handler attached.
+        // handler attached, so it is taken off first and each enable holds one.
+        GameController.instance.bossAppearEvent -= BossAppear;
         GameController.instance.bossAppearEvent += BossAppear;
     }
 

@@ -232,14 +232,14 @@ public class Boss2Controller : BossController
     }
     void PhunDoc()
     {
-        // Fires the first inactive pooled bullet; if all are in flight none fires and the sound
-        // plays instead.
+        // Fires the first inactive pooled bullet; if all are in flight none fires. The sound
+        // plays either way.
         for(int i =0 ;i< bullet.Length; i++)
         {
             if (!bullet[i].activeSelf)
             {
                 bullet[i].SetActive(true);
-                return;
+                break;
             }
         }
         MakeBoss2FunToxicSound();

@@ -92,7 +92,7 @@ public class EnemyHealth : MonoBehaviour {
             dieEvent.Invoke();
 
             //call creepDie event 
-            creepDie(transform.localPosition.x, dropRate);
+            creepDie?.Invoke(transform.localPosition.x, dropRate);
         } else {
             hitEvent.Invoke();
         }
@@ -139,7 +139,6 @@ public class EnemyHealth : MonoBehaviour {
 
     private void OnDestroy() {
         AICreep3.buffHealth -= RegenHealthOnBuff;
-        creepDie = null;
     }
 
     /// <summary>

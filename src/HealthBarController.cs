@@ -54,15 +54,16 @@ public class HealthBarController : MonoBehaviour
 	public void EditHealthBar (int value)
 	{
 		// On damage the main bar moves at once and the shape bar trails behind it; on healing the
-		// order is reversed.
+		// order is reversed. Each bar moves on from where it is, and a new value ends the last one's slides.
+		DOTween.Kill(this);
 		if (value < currentHealth)
 		{
 			fromRectX = rectShapeHealthBar.anchoredPosition3D.x;
 			toRectX = minRectX + value * unitValue;
 
-			DOTween.To(()=> fromRectX , ((x)=> rectHealthBar.anchoredPosition3D = new Vector3 (x,0,0)),toRectX, 1);
+			DOTween.To(()=> rectHealthBar.anchoredPosition3D.x , ((x)=> rectHealthBar.anchoredPosition3D = new Vector3 (x,0,0)),toRectX, 1).SetTarget(this);
 
-			DOTween.To(()=> fromRectX , ((x)=> rectShapeHealthBar.anchoredPosition3D = new Vector3 (x,0,0)),toRectX, 1).SetDelay(speed1);
+			DOTween.To(()=> fromRectX , ((x)=> rectShapeHealthBar.anchoredPosition3D = new Vector3 (x,0,0)),toRectX, 1).SetDelay(speed1).SetTarget(this);
 		}
 
 		else if (value > currentHealth)
@@ -70,9 +71,9 @@ public class HealthBarController : MonoBehaviour
 			fromRectX = rectHealthBar.anchoredPosition3D.x;
 			toRectX = minRectX + value * unitValue;
 
-			DOTween.To(()=> fromRectX , ((x)=> rectShapeHealthBar.anchoredPosition3D = new Vector3 (x,0,0)),toRectX,1);
+			DOTween.To(()=> rectShapeHealthBar.anchoredPosition3D.x , ((x)=> rectShapeHealthBar.anchoredPosition3D = new Vector3 (x,0,0)),toRectX,1).SetTarget(this);
 
-			DOTween.To(()=> fromRectX , ((x)=> rectHealthBar.anchoredPosition3D = new Vector3 (x,0,0)),toRectX,1).SetDelay(speed1);
+			DOTween.To(()=> fromRectX , ((x)=> rectHealthBar.anchoredPosition3D = new Vector3 (x,0,0)),toRectX,1).SetDelay(speed1).SetTarget(this);
 		}
 
 		// An equal value starts no tween.

@@ -63,6 +63,7 @@ public class HeroController : MonoBehaviour
     [SerializeField] private float moveSpeed;                   //Tốc độ di chuyển   (speed = x/s)
     [SerializeField] private int currentExp;                    //exp hiện tại của nhân vật dùng để lên level
     [SerializeField] private int levelExp;                      //exp của level hiện tại
+    private bool levelingUp;
 
     public float jumpSpeed;                                     //Tốc độ nhảy
 
@@ -831,10 +832,10 @@ public class HeroController : MonoBehaviour
                 CurrentExp += bonusValue;
                 // The level-up threshold is the cached levelExp, which is refreshed only by
                 // GetStaffData and by EditStaffOnLevelUp after a level-up.
-                if (heroStaff.CurrentExp >= levelExp)
+                if (heroStaff.CurrentExp >= levelExp && !levelingUp)
                 {
-                    // Several EXP pickups arriving before the coroutine refreshes levelExp each
-                    // start their own level-up coroutine.
+                    // EXP pickups arriving before the coroutine refreshes levelExp start no
+                    // second level-up coroutine.
                     StartCoroutine(EditStaffOnLevelUp());
                 }
                 // The cast to float avoids integer division, which would leave the bar at 0 until
@@ -1039,6 +1040,7 @@ public class HeroController : MonoBehaviour
     IEnumerator EditStaffOnLevelUp()
     {
         imageLevelUp.SetActive(true);
+        levelingUp = true;
 
         levelUpEvent.Invoke();
 
@@ -1049,6 +1051,7 @@ public class HeroController : MonoBehaviour
         yield return new WaitForFixedUpdate();
 
         levelExp = heroStaff.LevelExp;
+        levelingUp = false;
 
         CurrentExp = heroStaff.CurrentExp;
 

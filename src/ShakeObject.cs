@@ -41,8 +41,10 @@ public class ShakeObject : MonoBehaviour
 	}
 
 	public void StopShaking () {
-		// Requires a RectTransform and resets its rotation before stopping the tweens.
+		// Requires a RectTransform and resets its rotation before stopping the tweens and the shake
+		// started on enable; a caller stops the shakes it started itself.
 		GetComponent<RectTransform> ().localEulerAngles = Vector3.zero;
+		StopCoroutine ("Shake");
 		iTween.Stop (gameObject);
 	}
 

@@ -129,6 +129,7 @@ public class LevelTests : GameTest
         Load(1);
         gc.listItems.RemoveRange(1, gc.listItems.Count - 1);
         gc.listItems[0].dropRate = 100;
+        UnityEngine.Object.DestroyImmediate(UnityEngine.Object.Instantiate(gc.enemy[0]));
         var enemy = EnemyInFront(h => { h.dropRate = 100; h.canBlockDamage = false; h.currentHealth = 1; });
         hero.AlternativeDamage = 50;
         int coinsBefore = assets.gameData.TotalCoin;
@@ -158,6 +159,28 @@ public class LevelTests : GameTest
         Engine.Run(2.5f);
         Assert.False(icon.activeSelf);
         Assert.Equal(speed, hero.MoveSpeed, 3);
+    }
+
+    [Fact]
+    public void TheHealthBarSlidesOnFromWhereItStandsAndAHealEndsTheLastSlides()
+    {
+        Load(1);
+        var health = scene.playerHealth;
+        var bar = UnityEngine.Object.FindObjectOfType<HealthBarController>();
+        RectTransform fill = bar.rectHealthBar, shape = bar.rectShapeHealthBar;
+        fill.anchoredPosition3D = shape.anchoredPosition3D = new Vector3(bar.maxRectX, 0, 0);
+        int max = health.CurrentHealth;
+        health.CurrentHealth = max * 4 / 5;
+        Engine.Run(0.3f);
+        float x = fill.anchoredPosition3D.x;
+        health.CurrentHealth = max * 3 / 5;
+        Engine.Step();
+        Assert.True(fill.anchoredPosition3D.x <= x);
+
+        health.CurrentHealth = max;
+        Engine.Run(2f);
+        Assert.Equal(bar.maxRectX, fill.anchoredPosition3D.x, 3);
+        Assert.Equal(bar.maxRectX, shape.anchoredPosition3D.x, 3);
     }
 
     [Fact]
@@ -208,21 +231,22 @@ public class LevelTests : GameTest
         Load(1);
         Assert.Equal(400, assets.heroStaff.LevelExp);
         hero.TriggerBonus(Bonus.EXP, 450, 0);
+        hero.TriggerBonus(Bonus.EXP, 10, 0);
         Engine.Run(0.5f);
         Assert.Equal(2, assets.heroStaff.Level);
         Assert.Equal("2", hero.textLevel.text);
-        Assert.Equal(50, assets.heroStaff.CurrentExp);
+        Assert.Equal(60, assets.heroStaff.CurrentExp);
         Assert.Equal(scene.playerHealth.MaxHeath, scene.playerHealth.CurrentHealth);
 
         // The win screen hands its exp in steps: a step over the level keeps the rest.
         hero.BonusExp(800);
         hero.BonusExp(100);
         Assert.Equal(3, assets.heroStaff.Level);
-        Assert.Equal(50, assets.heroStaff.CurrentExp);
+        Assert.Equal(60, assets.heroStaff.CurrentExp);
         hero.BonusExp(1500);
         Assert.Equal(3, assets.heroStaff.Level);
-        Assert.Equal(1550, assets.heroStaff.CurrentExp);
-        Assert.Equal(1550, hero.CurrentExp);
+        Assert.Equal(1560, assets.heroStaff.CurrentExp);
+        Assert.Equal(1560, hero.CurrentExp);
     }
 
     [Fact]

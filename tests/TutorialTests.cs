@@ -150,6 +150,19 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
+    public void ADirectionLetGoOfDuringAHitIsNotHeldAfterIt()
+    {
+        Load();
+        scene.player.Hit();
+        Hold(scene.left, 0.1f);
+        Assert.True(Engine.RunUntil(() => scene.player.currentState == scene.player.playerIdleState, 1f));
+        scene.player.PointerDownAttack();
+        Assert.Equal(scene.player.playerAttackState, scene.player.currentState);
+        Engine.Run(1.5f);
+        Assert.Equal(scene.player.playerIdleState, scene.player.currentState);
+    }
+
+    [Fact]
     public void OnTheMapAControlThatTheStepDoesNotAskForIsNotReached()
     {
         SceneKit.RegisterScenes(assets);
@@ -211,6 +224,9 @@ public class TutorialTests : GameTest
         Assert.Equal(creep.enemyKnockOffState, creep.currentState);
         Assert.Equal("Die", creep.GetComponent<Animator>().CurrentState);
         Assert.True(Engine.RunUntil(() => !creep.gameObject.activeSelf, 2f));
+        creep.gameObject.SetActive(true);
+        Engine.Step();
+        Assert.Equal(creep.enemyChaseState, creep.currentState);
     }
 
     [Fact]

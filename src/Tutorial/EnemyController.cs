@@ -65,12 +65,13 @@ namespace Tutorial
             // cooldown cut short by disabling the object, which stops its coroutines.
             attackRangeMax = attackRange.y - Random.Range(0f, 0.4f);
             attackAble = true;
+            // Each enable starts a fresh chase, so a creep used again after knock-off or death moves.
+            ToChaseState();
         }
 
         void Start()
         {
-            // Start runs only once per object, so enabling the object again does not reset
-            // currentState or the MOVE trigger.
+            // Start runs only once per object; OnEnable sets the chase again on each enable.
             currentState = enemyChaseState;
             anim.SetTrigger(HashIDs.hashID.MOVE);
         }
@@ -103,7 +104,7 @@ namespace Tutorial
         // Update is called once per frame
         void Update()
         {
-            // currentState is null until Start has run.
+            // currentState is set on each enable.
             currentState.Update();
         }
 

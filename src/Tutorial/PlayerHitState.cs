@@ -32,11 +32,12 @@ namespace Tutorial
         }
 
         /// <summary>
-        /// The movement flags are kept on release, so a held direction can stay set after the hit
-        /// ends.
+        /// A direction pressed during the hit stays held after it until it is released.
         /// </summary>
         public void PointerUpMove()
         {
+            player.leftDowned = false;
+            player.rightDowned = false;
         }
 
         public void PointerJumpDownCallback()
