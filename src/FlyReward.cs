@@ -62,12 +62,11 @@ public class FlyReward : MonoBehaviour {
 		rectTrans.position = Vector3.MoveTowards(rectTrans.position, destination, currentSpeed * Time.deltaTime);
 		rectTrans.position = Vector3.MoveTowards(rectTrans.position, fakeDestination * 5f, speed2 * Time.deltaTime);
 		// Within one unit of the target counts as arrival; turning the component off here runs
-		// OnDisable, which hides and resets the icon.
+		// OnDisable, which hides and resets the icon and raises onCompleteMoveEvent.
 		if(Vector3.Magnitude(rectTrans.position - destination) < 1f)
 		{
 			effectStar.position = destination;
 			enabled = false;
-			onCompleteMoveEvent.Invoke();
 		}
 	}
 
@@ -204,8 +203,8 @@ public class FlyReward : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Both arrival and any other disable come through here, so onCompleteMoveEvent can fire twice
-	/// for one flight: once from Update and once here.
+	/// Both arrival and any other disable come through here, so onCompleteMoveEvent fires once
+	/// for a flight.
 	/// </summary>
 	void OnDisable()
 	{

@@ -291,8 +291,7 @@ public class GameData : ScriptableObject
     public int SwordForEachGame
     {
         get { return swordForEachGame; }
-        // The setter ignores its value and always stores 100.
-        set { swordForEachGame = 100; }
+        set { swordForEachGame = value; }
     }
 
     public int SwordRegenTime
@@ -304,8 +303,7 @@ public class GameData : ScriptableObject
     public int GemForEachTurn
     {
         get { return gemForEachTurn; }
-        // The setter ignores its value and always stores 99999.
-        set { gemForEachTurn = 99999; }
+        set { gemForEachTurn = value; }
     }
 
     public int NumberOfFreeSpin

@@ -47,7 +47,9 @@ public class GiftCode : MonoBehaviour {
 
 
     void OnRequestFinished(HTTPRequest request, HTTPResponse response) {
-        ReadJSonData(response.DataAsText.ToString());
+        // A failed request has no response; its error is shown instead.
+        if (response != null) ReadJSonData(response.DataAsText.ToString());
+        else message = request.Exception != null ? request.Exception.Message : request.State.ToString();
         requestFinished = true;
     }
 

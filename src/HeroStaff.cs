@@ -456,9 +456,8 @@ public class HeroStaff : ScriptableObject
             // adds the bonus.
             Damage += passiveDamagePerLevel;
             // Reassigning the ultimate's level re-derives its bonuses from the stat just raised.
-            // It uses the cached levelSkill4 field, which holds whatever LevelSkill4 last read or
-            // wrote.
-            LevelSkill4 = levelSkill4;
+            // The level is read through LevelSkill4, so the saved one is kept.
+            LevelSkill4 = LevelSkill4;
         }
     }
 
@@ -483,7 +482,7 @@ public class HeroStaff : ScriptableObject
             levelPassiveArmor = value;
             PlayerPrefs.SetInt("levelPassiveArmor", levelPassiveArmor);
             Armor += passiveArmorPerLevel;
-            LevelSkill4 = levelSkill4;
+            LevelSkill4 = LevelSkill4;
         }
     }
 
@@ -508,7 +507,7 @@ public class HeroStaff : ScriptableObject
             levelPassiveMaxHealth = value;
             PlayerPrefs.SetInt("levelPassiveMaxHealth", levelPassiveMaxHealth);
             MaxHealth += passiveMaxHealthPerLevel;
-            LevelSkill4 = levelSkill4;
+            LevelSkill4 = LevelSkill4;
         }
     }
 
@@ -533,7 +532,7 @@ public class HeroStaff : ScriptableObject
             levelPassiveMoveSpeed = value;
             PlayerPrefs.SetInt("levelPassiveMoveSpeed", levelPassiveMoveSpeed);
             MoveSpeed += passiveMoveSpeedPerLevel;
-            LevelSkill4 = levelSkill4;
+            LevelSkill4 = LevelSkill4;
         }
     }
 
@@ -558,7 +557,7 @@ public class HeroStaff : ScriptableObject
             levelPassiveCritChance = value;
             PlayerPrefs.SetInt("levelPassiveCritChance", levelPassiveCritChance);
             CritChance += passiveCritChancePerLevel;
-            LevelSkill4 = levelSkill4;
+            LevelSkill4 = LevelSkill4;
         }
     }
 

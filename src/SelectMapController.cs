@@ -31,6 +31,7 @@ public class SelectMapController : MonoBehaviour
 	public GameObject startCover;
 
 	IEnumerator shakeCoroutin;
+	bool swordTimerRunning;
 
 	[Header("UI Reward")]
 	public Text textExpReward;
@@ -108,8 +109,8 @@ public class SelectMapController : MonoBehaviour
 		// countdown starts.
 		yield return new WaitForFixedUpdate();
 
-		// The countdown only runs while below the cap; PressStartButton restarts it after spending
-		// swords.
+		// The countdown only runs while below the cap; PressStartButton starts it after spending
+		// swords if it is not running.
 		if (gameData.CurrentSword < gameData.MaxSword)
 		{
 			StartCoroutine(SwordTimer());
@@ -454,7 +455,8 @@ public class SelectMapController : MonoBehaviour
 			// scene change.
 			gameData.CurrentSword -= gameData.SwordForEachGame;
 
-			if (gameData.CurrentSword < gameData.MaxSword)
+			// Started here only when the countdown from Start is not already running.
+			if (gameData.CurrentSword < gameData.MaxSword && !swordTimerRunning)
 			{
 				StartCoroutine(SwordTimer());
 			}		
@@ -571,6 +573,7 @@ public class SelectMapController : MonoBehaviour
 	/// <returns></returns>
 	IEnumerator SwordTimer()
 	{
+		swordTimerRunning = true;
 		for (; ; )
 		{	
 			gameData.SwordTimer -= 1;
@@ -686,10 +689,14 @@ public class SelectMapController : MonoBehaviour
 			// Advanced after granting and display so the popup shows the gifts just claimed.
 			gameData.NextOnlineMilestone++;
 
-			// After the last milestone, the timer panel is hidden and no new countdown starts.
+			// After the last milestone, the timer panel and the gift box are hidden, the shake stops
+			// and no new countdown starts.
 			if (gameData.NextOnlineMilestone == gameData.onlineGifts.Count)
 			{
                 textOnlineTimer.gameObject.transform.parent.gameObject.SetActive(false);
+				onlineGiftBox.StopShaking();
+				StopCoroutine(shakeCoroutin);
+				onlineGiftBox.gameObject.SetActive(false);
 				return;
 			}
 			// The next milestone's milestoneBonus is used as its countdown in seconds.

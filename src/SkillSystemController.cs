@@ -81,7 +81,7 @@ public class SkillSystemController : MonoBehaviour
     /// </summary>
     public void ShowUpgradeInfo ()
     {
-        // Clears name, info, bonus and price first, so a maxed skill leaves the price blank.
+        // Clears name, info, bonus, price and condition first, so a maxed skill leaves them blank.
         EmptyTextInfo ();
         switch (selectedSkill) {
         case 0:
@@ -350,6 +350,7 @@ public class SkillSystemController : MonoBehaviour
         textSkillStaff.text = string.Empty;
         textSkillName.text = string.Empty;
         textUpgradePrice.text = string.Empty;      
+        textCondition.text = string.Empty;
     }
 
     /// <summary>

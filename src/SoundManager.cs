@@ -200,9 +200,12 @@ public class SoundManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This one ignores soundOn, and Random.Range with ints excludes 5, so it picks slots 0 to 4.
+	/// Random.Range with ints excludes 5, so it picks slots 0 to 4.
 	/// </summary>
 	public void MakePlayerAttackSound () {
+		if (!soundOn) {
+			return;
+		}
 		asPlayerSounds[Random.Range (0, 5)].Play ();
 	}
 
@@ -228,10 +231,13 @@ public class SoundManager : MonoBehaviour
 			gameSetting.MusicOn = !gameSetting.MusicOn;
 			musicOn = gameSetting.MusicOn;
 			SA_Singleton<AndroidGoogleAnalytics>.Instance.SendEvent("Setting", "On Click", musicOn ? "Music On" : "Music Off");
-			// Outside scene 2 this always restarts the home track, even in scenes that start with
-			// select-map music.
+			// Each scene toggles the music that its Start plays: gameplay in scene 2, select-map in
+			// scenes 1 and 3 to 8, home elsewhere.
 			if (Application.loadedLevel == 2) {
 				ToggleGameplayMusic();
+			}
+			else if (Application.loadedLevel >= 1 && Application.loadedLevel <= 8) {
+				ToggleSelectMapMusic();
 			}
 			else {
 				ToggleHomeMusic();
@@ -255,11 +261,9 @@ public class SoundManager : MonoBehaviour
 			try {
 				asGameplaySounds[gameSetting.CurrentGameplayMusicIndex].Play();	
 			} catch (System.Exception) {
-                // After resetting the index and playing track 0 the exception is rethrown, so the
-                // caller still sees it.
+                // An index out of range is reset and track 0 plays instead.
                 gameSetting.CurrentGameplayMusicIndex = 0;
                 asGameplaySounds[0].Play();	
-				throw;
 			}
 			
 		}
@@ -277,11 +281,11 @@ public class SoundManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Stops only the track at the current index, which after ToggleGameplayMusic is the next track
-	/// rather than the one playing.
+	/// Stops the track playing, the one before the current index, which ToggleGameplayMusic has
+	/// already advanced.
 	/// </summary>
 	public void StopGameplayMusic() {
-		asGameplaySounds[gameSetting.CurrentGameplayMusicIndex].Stop();
+		asGameplaySounds[(gameSetting.CurrentGameplayMusicIndex + asGameplaySounds.Length - 1) % asGameplaySounds.Length].Stop();
 		gameSetting.CurrentGameplayMusicIndex++;
 		if (gameSetting.CurrentGameplayMusicIndex == asGameplaySounds.Length) {
 			gameSetting.CurrentGameplayMusicIndex = 0;
@@ -325,10 +329,10 @@ public class SoundManager : MonoBehaviour
 		asGameplayEffect[2].Play();
 	}
 
-	/// <summary>
-	/// Plays regardless of soundOn.
-	/// </summary>
 	public void MakeGotPackCoinSound() {
+		if (!soundOn) {
+			return;
+		}
 		asGameplayEffect[5].Play();
 	}
 

@@ -117,6 +117,7 @@ public class SpinWheel : MonoBehaviour {
 	// ROTATE THE WHEEL
 	private IEnumerator StartRotateTheWheel()
 	{
+		spinning = true;
 		SelectTheNextReward();
 		
 		//WAIT TO CONNECT THE WHEEL
@@ -169,8 +170,8 @@ public class SpinWheel : MonoBehaviour {
 		//Analytic Google
 		questData.UseSpinNumber ++;
 		AndroidGoogleAnalytics.Instance.SendEvent("Lucky Wheel", "On Click", "Use Spin");
-		// spinning is set only here, not in PressSpin, so a second press before this point is not
-		// blocked. It is cleared only by ResetSpining.
+		// spinning is set from the press that starts the spin, so a second press is blocked. It is
+		// cleared only by ResetSpining.
 		spinning = true;
 		float timer = 0.0f;
 		while (timer < time)

@@ -51,6 +51,8 @@ public class MenuTests : GameTest
         Assert.Equal(Color.gray, home.soundIcon.color);
         Assert.Equal(Color.white, home.musicIcon.color);
         Assert.Contains("event|Setting|On Click|Sound Off", Hits);
+        sound.MakePlayerAttackSound();
+        Assert.All(sound.asPlayerSounds, a => Assert.Equal(0, a.PlayCount));
         sound.ChangeSetting("M");
         Assert.False(sound.asHomeSound.isPlaying);
         Assert.Equal(Color.gray, home.musicIcon.color);
@@ -59,9 +61,14 @@ public class MenuTests : GameTest
         Prefs.Reload();
         Assert.False(assets.gameSetting.VibrateOn);
 
+        Engine.RegisterScene(1, () => MenuScenes.Map(assets));
         home.MainMenu();
         Engine.Step();
         Assert.Equal(1, Application.loadedLevel);
+        sound = UnityEngine.Object.FindObjectOfType<SoundManager>();
+        sound.ChangeSetting("M");
+        Assert.True(sound.asSelectMapSound.isPlaying);
+        Assert.False(sound.asHomeSound.isPlaying);
     }
 
     [Fact]
@@ -189,6 +196,12 @@ public class MenuTests : GameTest
         Assert.Equal(1, assets.gameData.NextOnlineMilestone);
         Assert.Equal(299, assets.gameData.OnlineTimer);
         Assert.True(map.textOnlineTimer.gameObject.activeSelf);
+
+        assets.gameData.NextOnlineMilestone = assets.gameData.onlineGifts.Count - 1;
+        assets.gameData.OnlineTimer = 0;
+        Engine.Run(1.5f);
+        map.SetNextMileStone();
+        Assert.False(map.onlineGiftBox.gameObject.activeSelf);
     }
 
     [Fact]

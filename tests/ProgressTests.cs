@@ -164,7 +164,10 @@ public class ProgressTests : GameTest
         Assert.Contains(items, i => Apart(z, 345 + i.positionOnWheel * 30) <= 10.5f);
         Assert.True(wheel.gemPurchase.activeSelf);
         Assert.True(wheel.flyReward.GetComponent<SpriteRenderer>().enabled);
+        int arrived = 0;
+        wheel.flyReward.onCompleteMoveEvent.AddListener(() => arrived++);
         Assert.True(Engine.RunUntil(() => !wheel.flyReward.enabled && wheel.flyReward.transform.localScale == Vector3.zero, 10f));
+        Assert.Equal(1, arrived);
 
         assets.gameData.TotalGem = 5;
         wheel.PressSpin();
@@ -195,6 +198,9 @@ public class ProgressTests : GameTest
         Assert.Equal(12 - 2, staff.Skill1Delay);
         staff.LevelSkill4 = 1;
         Assert.Equal((int)(0.1f * staff.Damage), staff.Skill4Damage);
+        PlayerPrefs.SetInt("levelSkill4", 3);
+        staff.LevelPassiveArmor = 1;
+        Assert.Equal(3, staff.LevelSkill4);
     }
 
     [Fact]

@@ -98,6 +98,9 @@ public class ServiceTests : GameTest
             Assert.Equal("This gift code does not exist.", Redeem("NOPE"));
             Assert.Equal("Please enter a gift code.", Redeem(""));
             Assert.Equal(130, assets.gameData.TotalGem);
+            server.Dispose();
+            Assert.NotEmpty(Redeem("HERO50"));
+            Assert.Equal(130, assets.gameData.TotalGem);
             BestHTTP.HTTPManager.HostMap.Clear();
         }
     }
