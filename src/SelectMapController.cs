@@ -689,13 +689,14 @@ public class SelectMapController : MonoBehaviour
 			// Advanced after granting and display so the popup shows the gifts just claimed.
 			gameData.NextOnlineMilestone++;
 
-			// After the last milestone, the timer panel and the gift box are hidden, the shake stops
-			// and no new countdown starts.
+			onlineGiftBox.StopShaking();
+			StopCoroutine(shakeCoroutin);
+
+			// After the last milestone, the timer panel and the gift box are hidden and no new
+			// countdown starts.
 			if (gameData.NextOnlineMilestone == gameData.onlineGifts.Count)
 			{
                 textOnlineTimer.gameObject.transform.parent.gameObject.SetActive(false);
-				onlineGiftBox.StopShaking();
-				StopCoroutine(shakeCoroutin);
 				onlineGiftBox.gameObject.SetActive(false);
 				return;
 			}
@@ -703,9 +704,6 @@ public class SelectMapController : MonoBehaviour
 			gameData.OnlineTimer = gameData.onlineGifts[gameData.NextOnlineMilestone].milestoneBonus;
 			
 			textOnlineTimer.gameObject.SetActive(true);
-
-			onlineGiftBox.StopShaking();
-			StopCoroutine(shakeCoroutin);
 
 			StartCoroutine(OnlineTimer());
         }
