@@ -171,7 +171,7 @@ public class HeroStaff : ScriptableObject
         get
         {
             // This is stored in plain PlayerPrefs even though the field is obscured in memory.
-            armorSetLevel = (ObscuredInt)PlayerPrefs.GetInt("armorSetLevel", 0);
+            armorSetLevel = PlayerPrefs.GetInt("armorSetLevel", 0);
             return armorSetLevel;
         }
         set
@@ -181,42 +181,42 @@ public class HeroStaff : ScriptableObject
             // The suit bonus is added on top of the current stored stats every time this is set.
             // Setting the same level twice stacks the bonus twice. Only values 1 to 5 add
             // anything; any other value is stored with no stat change.
-            switch ((int)armorSetLevel)
+            switch (armorSetLevel)
             {
                 case 1:
-                    this.Damage += this.Suit1Staff.DamagePlus;
-                    this.Armor += this.Suit1Staff.ArmorPlus;
-                    this.MaxHealth += this.Suit1Staff.MaxHealthPlus;
-                    this.CritChance += this.Suit1Staff.CritPlus;
-                    this.MoveSpeed += this.Suit1Staff.SpeedPlus;
+                    Damage += Suit1Staff.DamagePlus;
+                    Armor += Suit1Staff.ArmorPlus;
+                    MaxHealth += Suit1Staff.MaxHealthPlus;
+                    CritChance += Suit1Staff.CritPlus;
+                    MoveSpeed += Suit1Staff.SpeedPlus;
                     break;
                 case 2:
-                    this.Damage += this.Suit2Staff.DamagePlus;
-                    this.Armor += this.Suit2Staff.ArmorPlus;
-                    this.MaxHealth += this.Suit2Staff.MaxHealthPlus;
-                    this.CritChance += this.Suit2Staff.CritPlus;
-                    this.MoveSpeed += this.Suit2Staff.SpeedPlus;
+                    Damage += Suit2Staff.DamagePlus;
+                    Armor += Suit2Staff.ArmorPlus;
+                    MaxHealth += Suit2Staff.MaxHealthPlus;
+                    CritChance += Suit2Staff.CritPlus;
+                    MoveSpeed += Suit2Staff.SpeedPlus;
                     break;
                 case 3:
-                    this.Damage += this.Suit3Staff.DamagePlus;
-                    this.Armor += this.Suit3Staff.ArmorPlus;
-                    this.MaxHealth += this.Suit3Staff.MaxHealthPlus;
-                    this.CritChance += this.Suit3Staff.CritPlus;
-                    this.MoveSpeed += this.Suit3Staff.SpeedPlus;
+                    Damage += Suit3Staff.DamagePlus;
+                    Armor += Suit3Staff.ArmorPlus;
+                    MaxHealth += Suit3Staff.MaxHealthPlus;
+                    CritChance += Suit3Staff.CritPlus;
+                    MoveSpeed += Suit3Staff.SpeedPlus;
                     break;
                 case 4:
-                    this.Damage += this.Suit4Staff.DamagePlus;
-                    this.Armor += this.Suit4Staff.ArmorPlus;
-                    this.MaxHealth += this.Suit4Staff.MaxHealthPlus;
-                    this.CritChance += this.Suit4Staff.CritPlus;
-                    this.MoveSpeed += this.Suit4Staff.SpeedPlus;
+                    Damage += Suit4Staff.DamagePlus;
+                    Armor += Suit4Staff.ArmorPlus;
+                    MaxHealth += Suit4Staff.MaxHealthPlus;
+                    CritChance += Suit4Staff.CritPlus;
+                    MoveSpeed += Suit4Staff.SpeedPlus;
                     break;
                 case 5:
-                    this.Damage += this.Suit5Staff.DamagePlus;
-                    this.Armor += this.Suit5Staff.ArmorPlus;
-                    this.MaxHealth += this.Suit5Staff.MaxHealthPlus;
-                    this.CritChance += this.Suit5Staff.CritPlus;
-                    this.MoveSpeed += this.Suit5Staff.SpeedPlus;
+                    Damage += Suit5Staff.DamagePlus;
+                    Armor += Suit5Staff.ArmorPlus;
+                    MaxHealth += Suit5Staff.MaxHealthPlus;
+                    CritChance += Suit5Staff.CritPlus;
+                    MoveSpeed += Suit5Staff.SpeedPlus;
                     break;
                 default:
                     break;
@@ -244,12 +244,12 @@ public class HeroStaff : ScriptableObject
     {
         get
         {
-            maxHealth = (ObscuredInt)PlayerPrefs.GetInt("maxHealth", (int)maxHealth);
+            maxHealth = PlayerPrefs.GetInt("maxHealth", maxHealth);
             return maxHealth;
         }
         set
         {
-            maxHealth = (ObscuredInt)value;
+            maxHealth = value;
             PlayerPrefs.SetInt("maxHealth", maxHealth);
 
         }
@@ -259,12 +259,12 @@ public class HeroStaff : ScriptableObject
     {
         get
         {
-            damage = (ObscuredInt)PlayerPrefs.GetInt("damage", (int)damage);
+            damage = PlayerPrefs.GetInt("damage", damage);
             return damage;
         }
         set
         {
-            damage = (ObscuredInt)value;
+            damage = value;
             PlayerPrefs.SetInt("damage", damage);
 
         }
@@ -274,12 +274,12 @@ public class HeroStaff : ScriptableObject
     {
         get
         {
-            armor = (ObscuredInt)PlayerPrefs.GetInt("armor", (int)armor);
+            armor = PlayerPrefs.GetInt("armor", armor);
             return armor;
         }
         set
         {
-            armor = (ObscuredInt)value;
+            armor = value;
             PlayerPrefs.SetInt("armor", armor);
         }
     }
@@ -289,16 +289,16 @@ public class HeroStaff : ScriptableObject
         get
         {
             // Level defaults to 1 on a fresh install, while experience defaults to 0.
-            level = (ObscuredInt)PlayerPrefs.GetInt("level", 1);
+            level = PlayerPrefs.GetInt("level", 1);
             return level;
         }
         set
         {
             int before = Level;
-            level = (ObscuredInt)value;
+            level = value;
             if (level > 25)
             {
-                level = (ObscuredInt)25;
+                level = 25;
             }
             PlayerPrefs.SetInt("level", level);
             int gained = level - before;
@@ -321,12 +321,12 @@ public class HeroStaff : ScriptableObject
     {
         get
         {
-            currentExp = (ObscuredInt)PlayerPrefs.GetInt("currentExp", 0);
+            currentExp = PlayerPrefs.GetInt("currentExp", 0);
             return currentExp;
         }
         set
         {
-            currentExp = (ObscuredInt)value;
+            currentExp = value;
             PlayerPrefs.SetInt("currentExp", value);
         }
     }
@@ -335,12 +335,12 @@ public class HeroStaff : ScriptableObject
     {
         get
         {
-            levelExp = (ObscuredInt)PlayerPrefs.GetInt("levelExp", levelExp);
+            levelExp = PlayerPrefs.GetInt("levelExp", levelExp);
             return levelExp;
         }
         set
         {
-            levelExp = (ObscuredInt)value;
+            levelExp = value;
             PlayerPrefs.SetInt("levelExp", value);
         }
     }
@@ -349,12 +349,12 @@ public class HeroStaff : ScriptableObject
     {
         get
         {
-            critChance = (ObscuredFloat)PlayerPrefs.GetFloat("critChance", critChance);
+            critChance = PlayerPrefs.GetFloat("critChance", critChance);
             return critChance;
         }
         set
         {
-            critChance = (ObscuredFloat)value;
+            critChance = value;
             PlayerPrefs.SetFloat("critChance", value);
         }
     }
@@ -364,12 +364,12 @@ public class HeroStaff : ScriptableObject
         get
         {
             // With no stored key this reads 0, not the serialized inspector value.
-            healthRegen = (ObscuredInt)PlayerPrefs.GetInt("healthRegen");
+            healthRegen = PlayerPrefs.GetInt("healthRegen");
             return healthRegen;
         }
         set
         {
-            healthRegen = (ObscuredInt)value;
+            healthRegen = value;
             PlayerPrefs.SetInt("healthRegen", value);
         }
     }
@@ -381,33 +381,33 @@ public class HeroStaff : ScriptableObject
             // Rating = Damage*3 + Armor*2 + MaxHealth + CritChance*Damage*2. For example, 69
             // damage, 8 armor, 1300 health and 5.6 crit gives 207 + 16 + 1300 + 772.8, truncated
             // to 2295. Every term reads PlayerPrefs again.
-            ability = (ObscuredInt)((int)Damage * 3 + (int)Armor * 2 + (int)MaxHealth + (float)CritChance * (int)Damage * 2f);
+            ability = (int)(Damage * 3 + Armor * 2 + MaxHealth + CritChance * Damage * 2f);
             return ability;
         }
     }
 
     public int DamageOnLevelUp
     {
-        get => (int)damageOnLevelUp;
-        set => damageOnLevelUp = (ObscuredInt)value;
+        get => damageOnLevelUp;
+        set => damageOnLevelUp = value;
     }
 
     public int ArmorOnLevelUp
     {
-        get => (int)armorOnLevelUp;
-        set => armorOnLevelUp = (ObscuredInt)value;
+        get => armorOnLevelUp;
+        set => armorOnLevelUp = value;
     }
 
     public int MaxHealthOnLevelUp
     {
-        get => (int)maxHealthOnLevelUp;
-        set => maxHealthOnLevelUp = (ObscuredInt)value;
+        get => maxHealthOnLevelUp;
+        set => maxHealthOnLevelUp = value;
     }
 
     public int ExpLevelOnLevelUp
     {
-        get => (int)expLevelOnLevelUp;
-        set => expLevelOnLevelUp = (ObscuredInt)value;
+        get => expLevelOnLevelUp;
+        set => expLevelOnLevelUp = value;
     }
 
     public void EditStaffOnLevelUp()
@@ -591,7 +591,7 @@ public class HeroStaff : ScriptableObject
     {
         get
         {
-            skill1Damage = (ObscuredInt)PlayerPrefs.GetInt("skill1Damage", skill1Damage);
+            skill1Damage = PlayerPrefs.GetInt("skill1Damage", skill1Damage);
             return skill1Damage;
         }
         set
@@ -607,7 +607,7 @@ public class HeroStaff : ScriptableObject
         {
             // The default of 30 applies only before the first LevelSkill1 assignment, which then
             // stores the computed delay.
-            skill1Delay = (ObscuredInt)PlayerPrefs.GetInt("skill1Delay", 30);
+            skill1Delay = PlayerPrefs.GetInt("skill1Delay", 30);
             return skill1Delay;
         }
         set
@@ -794,10 +794,10 @@ public class HeroStaff : ScriptableObject
             // This reads the backing fields damage, armor, moveSpeed and critChance, not the
             // properties. It therefore uses whatever the last getter or setter left in memory, not
             // a fresh read from PlayerPrefs.
-            Skill4Damage = (int)(levelSkill4 * skill4DamageIndex * (int)damage);
-            Skill4Armor = (int)(levelSkill4 * skill4ArmorIndex * (int)armor);
-            Skill4Speed = levelSkill4 * skill4SpeedIndex * (float)moveSpeed;
-            Skill4Crit = levelSkill4 * skill4CritIndex * (float)critChance;
+            Skill4Damage = (int)(levelSkill4 * skill4DamageIndex * damage);
+            Skill4Armor = (int)(levelSkill4 * skill4ArmorIndex * armor);
+            Skill4Speed = levelSkill4 * skill4SpeedIndex * moveSpeed;
+            Skill4Crit = levelSkill4 * skill4CritIndex * critChance;
             // The delay drops by Index2 per level from Index1, and nothing floors it.
             Skill4Delay = skill4DelayIndex1 - levelSkill4 * skill4DelayIndex2;
         }

@@ -14,12 +14,12 @@ public struct SuitStaff
 	[SerializeField] private ObscuredFloat speedPlus;
 	[SerializeField] private ObscuredFloat critPlus;
 	/// <summary>
-	/// Getters cast back to plain int and setters implicitly re-obscure, so callers only see
-	/// ordinary types.
+	/// Getters and setters convert to and from the obscured fields implicitly, so callers only
+	/// see ordinary types.
 	/// </summary>
 	public int DamagePlus{
 		get{
-			return (int)damagePlus;
+			return damagePlus;
 		}
 
 		set{
@@ -29,7 +29,7 @@ public struct SuitStaff
 
 	public int ArmorPlus{
 		get{
-			return (int)armorPlus;
+			return armorPlus;
 		}
 
 		set{
@@ -39,7 +39,7 @@ public struct SuitStaff
 
 	public int MaxHealthPlus{
 		get{
-			return (int)maxHealthPlus;
+			return maxHealthPlus;
 		}
 
 		set{

@@ -12,7 +12,7 @@ public struct UpgradeSuitPrice
 
 	public int CoinPrice{
 		get{
-			return (int)coinPrice;
+			return coinPrice;
 		}
 		set{
 			coinPrice = value;
@@ -21,7 +21,7 @@ public struct UpgradeSuitPrice
 
 	public int GemPrice{
 		get{
-			return (int)gemPrice;
+			return gemPrice;
 		}
 		set{
 			gemPrice = value;
