@@ -8,7 +8,7 @@ public class BomSkyStone : MonoBehaviour
 
 	private void Awake()
 	{
-		trans = base.transform;
+		trans = transform;
 	}
 
 	/// <summary>
@@ -22,7 +22,7 @@ public class BomSkyStone : MonoBehaviour
 
 	private void DisableObject()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void OnDisable()

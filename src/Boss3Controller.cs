@@ -256,52 +256,40 @@ public class Boss3Controller : BossController
 	/// </summary>
 	private IEnumerator Attack2()
 	{
-		int i = 0;
-		while (i < bug1.Length)
+		for (int i = 0; i < bug1.Length; i++)
 		{
 			if (!bug1[i].activeSelf)
 			{
 				bug1[i].SetActive(true);
 				break;
 			}
-			int num = i + 1;
-			i = num;
 		}
 		yield return new WaitForSeconds(delayBugFall);
-		int j = 0;
-		while (j < bug2.Length)
+		for (int j = 0; j < bug2.Length; j++)
 		{
 			if (!bug2[j].activeSelf)
 			{
 				bug2[j].SetActive(true);
 				break;
 			}
-			int num = j + 1;
-			j = num;
 		}
 		yield return new WaitForSeconds(0.5f);
-		i = 0;
-		while (i < bug1.Length)
+		for (int i = 0; i < bug1.Length; i++)
 		{
 			if (!bug1[i].activeSelf)
 			{
 				bug1[i].SetActive(true);
 				break;
 			}
-			int num = i + 1;
-			i = num;
 		}
 		yield return new WaitForSeconds(delayBugFall);
-		int k = 0;
-		while (k < bug2.Length)
+		for (int k = 0; k < bug2.Length; k++)
 		{
 			if (!bug2[k].activeSelf)
 			{
 				bug2[k].SetActive(true);
 				break;
 			}
-			int num = k + 1;
-			k = num;
 		}
 	}
 
@@ -311,13 +299,10 @@ public class Boss3Controller : BossController
 	/// </summary>
 	private IEnumerator Attack3()
 	{
-		int i = 0;
-		while (i < bullet.Length)
+		for (int i = 0; i < bullet.Length; i++)
 		{
 			bullet[i].SetActive(true);
 			yield return new WaitForSeconds(delayShotBullet);
-			int num = i + 1;
-			i = num;
 		}
 	}
 

@@ -190,21 +190,17 @@ public class Boss4Controller : BossController
 
 	public IEnumerator InvokeSkyStone()
 	{
-		int i = 0;
-		while (i < skyStone.Length)
+		for (int i = 0; i < skyStone.Length; i++)
 		{
 			skyStone[i].SetActive(true);
 			yield return new WaitForSeconds(0.5f);
-			int num = i + 1;
-			i = num;
 		}
 	}
 
 	public IEnumerator BuildingWall()
 	{
 		aiState = AIState.ATTACK3;
-		int i = 0;
-		while (i < iceWall.Length)
+		for (int i = 0; i < iceWall.Length; i++)
 		{
 			if (!iceWall[i].gameObject.activeSelf)
 			{
@@ -224,8 +220,6 @@ public class Boss4Controller : BossController
 			// Only one wall is placed per call; each full slot skipped costs one fixed step of
 			// waiting.
 			yield return new WaitForFixedUpdate();
-			int num = i + 1;
-			i = num;
 		}
 	}
 
@@ -318,8 +312,7 @@ public class Boss4Controller : BossController
 		{
 			// flashChance is a percent: the roll is 1 to 100, so 25 teleports on a quarter of
 			// non-strike hits.
-			int num = Random.Range(1, 101);
-			if (num <= flashChance)
+			if (Random.Range(1, 101) <= flashChance)
 			{
 				Flash();
 			}

@@ -50,7 +50,7 @@ public class BugBoss3 : NemXien
 			break;
 		case BugState.DIE:
 			// The dying bug keeps falling until it reaches landingY, then stays there.
-			if (!(trans.localPosition.y < landingY))
+			if (trans.localPosition.y >= landingY)
 			{
 				currentSpeedY += gravity * Time.deltaTime;
 				currentPosition = trans.localPosition;
@@ -82,12 +82,12 @@ public class BugBoss3 : NemXien
 			{
 				// Turns back at x = ±11.5 so the bug stays within the arena; the y and z scale are
 				// reset to 1.
-				trans.localScale = new Vector3(0f - trans.localScale.x, 1f, 1f);
+				trans.localScale = new Vector3(-trans.localScale.x, 1f, 1f);
 			}
 		}
 		else if (trans.localPosition.x < -11.5f)
 		{
-			trans.localScale = new Vector3(0f - trans.localScale.x, 1f, 1f);
+			trans.localScale = new Vector3(-trans.localScale.x, 1f, 1f);
 		}
 	}
 
@@ -106,7 +106,7 @@ public class BugBoss3 : NemXien
 	private IEnumerator DisableCoroutin()
 	{
 		yield return new WaitForSeconds(existTime);
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public void OnTriggerEnter2D()

@@ -40,14 +40,14 @@ public class BulletBoss3 : NemXien
 	/// </summary>
 	private void DisableObject()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		trans.localPosition = boss3Trans.localPosition + firePosition;
-		base.enabled = true;
+		enabled = true;
 	}
 
 	public void HitGround()
 	{
-		base.enabled = false;
+		enabled = false;
 		anim.SetTrigger(HashIDs.hashID.ATK1);
 	}
 }

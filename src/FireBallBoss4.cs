@@ -27,13 +27,13 @@ public class FireBallBoss4 : NemXien
 		trans.rotation = rotation;
 		// Turns the look rotation's pitch into a z spin, mirrored by facing, so the ball points
 		// along its arc.
-		trans.eulerAngles = new Vector3(0f, 0f, (0f - trans.eulerAngles.x) * trans.localScale.x);
+		trans.eulerAngles = new Vector3(0f, 0f, -trans.eulerAngles.x * trans.localScale.x);
 		lastPos = currentPosition;
 	}
 
 	public void EnableBall()
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		trans.localScale = boss4Trans.localScale;
 		if (trans.localScale.x > 0f)
 		{
@@ -42,7 +42,7 @@ public class FireBallBoss4 : NemXien
 		else
 		{
 			// Mirrors the launch offset on x when the boss faces left.
-			trans.localPosition = boss4Trans.localPosition + new Vector3(0f - firePosition.x, firePosition.y, firePosition.z);
+			trans.localPosition = boss4Trans.localPosition + new Vector3(-firePosition.x, firePosition.y, firePosition.z);
 		}
 		currentSpeedY = speedY0;
 		trans.parent = root;

@@ -47,7 +47,7 @@ public class IceWall : MonoBehaviour
 		}
 		else
 		{
-			iTween.ShakePosition(base.gameObject, new Vector3(0.1f, 0f, 0f), 0.2f);
+			iTween.ShakePosition(gameObject, new Vector3(0.1f, 0f, 0f), 0.2f);
 		}
 	}
 
@@ -66,7 +66,7 @@ public class IceWall : MonoBehaviour
 
 	private void DisableObject()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void EnableBox2D()

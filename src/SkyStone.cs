@@ -22,7 +22,7 @@ public class SkyStone : MonoBehaviour
 
 	private void Awake()
 	{
-		trans = base.transform;
+		trans = transform;
 	}
 
 	private void Update()
@@ -39,22 +39,22 @@ public class SkyStone : MonoBehaviour
 
 	private void EnableSkyStone()
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 
 	private void OnEnable()
 	{
-		float num = Random.Range(offsetTarget.x, offsetTarget.y);
-		targetPosition = new Vector3(HeroController.instance.transform.localPosition.x + num, 0f, 0f);
-		// The random offset is added twice, so the start shifts 2·num from
-		// offsetOriginalPosition.x; with num 1 and offset 3 the stone starts 4 right of the
+		float randomOffset = Random.Range(offsetTarget.x, offsetTarget.y);
+		targetPosition = new Vector3(HeroController.instance.transform.localPosition.x + randomOffset, 0f, 0f);
+		// The random offset is added twice, so the start shifts 2·randomOffset from
+		// offsetOriginalPosition.x; with randomOffset 1 and offset 3 the stone starts 4 right of the
 		// landing spot.
-		trans.localPosition = new Vector3(targetPosition.x + offsetOriginalPosition.x + num, targetPosition.y + offsetOriginalPosition.y, 0f);
+		trans.localPosition = new Vector3(targetPosition.x + offsetOriginalPosition.x + randomOffset, targetPosition.y + offsetOriginalPosition.y, 0f);
 	}
 
 	private void OnTriggerEnter2D()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void OnDisable()
