@@ -87,13 +87,13 @@ public class AIController : MonoBehaviour
         // Picks one of four spawns: left or right edge at x = ±14, with a small random y/z offset,
         // mirrored in two of them.
         int r = Random.Range(0, 4);
-        float op = Random.Range(-0.15f, 0.15f);
+        float offset = Random.Range(-0.15f, 0.15f);
         switch (r)
         {
-            case 0: trans.localPosition = new Vector3(-14, op, op); break;
-            case 1: trans.localPosition = new Vector3(-14, -op, -op); break;
-            case 2: trans.localPosition = new Vector3(14, op, op); break;
-            case 3: trans.localPosition = new Vector3(14, -op, -op); break;
+            case 0: trans.localPosition = new Vector3(-14, offset, offset); break;
+            case 1: trans.localPosition = new Vector3(-14, -offset, -offset); break;
+            case 2: trans.localPosition = new Vector3(14, offset, offset); break;
+            case 3: trans.localPosition = new Vector3(14, -offset, -offset); break;
         }
         // Random shrink of up to 0.4 so a group of soldiers does not stop at the same distance;
         // e.g. attackRangeMax 2 gives a value in (1.6, 2].

@@ -22,7 +22,7 @@ public class CamFollow : MonoBehaviour
 		trans = transform;
 		float screenRatio = (float)Screen.width / Screen.height;
 		// At 4:3 or narrower, the range becomes -4.5 to 4.5, replacing the inspector values.
-		if (screenRatio <= 1.3333334f) {
+		if (screenRatio <= 4f / 3f) {
 			minX = new Vector3 (-4.5f, 0, -10);
 			maxX = new Vector3 (4.5f, 0, -10);
 		}

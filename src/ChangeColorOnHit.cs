@@ -20,10 +20,10 @@ public class ChangeColorOnHit : MonoBehaviour
         // Lowers green and blue from 255 to toColor; the second tween waits one duration before
         // restoring them, so the full flash lasts twice the duration.
         DOTween.To(()=> 255F, (x) => {
-            SkeletonExtensions.SetColor(animatorSpine.skeleton, new Color32(255, (byte)x, (byte)x, 255));
+            animatorSpine.skeleton.SetColor(new Color32(255, (byte)x, (byte)x, 255));
             }, (float)toColor, duration); 
         DOTween.To(()=> (float)toColor, (x) => {
-            SkeletonExtensions.SetColor(animatorSpine.skeleton, new Color32(255, (byte)x, (byte)x, 255));
+            animatorSpine.skeleton.SetColor(new Color32(255, (byte)x, (byte)x, 255));
         }, 255F, duration).SetDelay(duration);
 	}
 }

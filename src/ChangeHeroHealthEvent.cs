@@ -7,7 +7,7 @@ public class ChangeHeroHealthEvent : MonoBehaviour
 {
 
     public static event ChangeHeroHealth changeHeroHealth;
-    public delegate void ChangeHeroHealth(int alue);
+    public delegate void ChangeHeroHealth(int value);
     public int value;
     [Header("Chi so sat thuong co ban")]
     public int baseDamage;

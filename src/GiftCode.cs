@@ -58,10 +58,10 @@ public class GiftCode : MonoBehaviour {
         int value = N["status"].AsInt;
         if (value == 1) {
             valueGiftCode = N["value"].AsInt;
-            message = string.Empty + (string)N["message"]+" "+(string)N["cost"] + (string)N["currency_code"];
+            message = "" + N["message"] + " " + N["cost"] + N["currency_code"];
            
         } else if (value == 0) {
-            message = string.Empty + (string)N["message"];
+            message = "" + N["message"];
         }
     }
 

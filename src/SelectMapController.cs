@@ -271,7 +271,7 @@ public class SelectMapController : MonoBehaviour
 				level[i].MarkAsCurrent();
 				lightCurrent.parent = level[i].gameObject.transform;
 				lightCurrent.localPosition = new Vector3(-2,54,0);
-				scrollBar.value = (float)(1f / 30) * i;
+				scrollBar.value = 1f / 30 * i;
 
 				// Without unlockMaps the loop stops at the first unwon level, so later levels are
 				// left unmarked and the final scroll line is skipped.
@@ -283,7 +283,7 @@ public class SelectMapController : MonoBehaviour
 		}
 		// Reached only when every level is won or maps are unlocked; scrolls to the last selected
 		// level instead.
-		scrollBar.value = (float)(1f / 30) * gameData.selectedLevel;
+		scrollBar.value = 1f / 30 * gameData.selectedLevel;
 	}
 	/// <summary>
 	/// Control background move in horizontal

@@ -198,8 +198,7 @@ public class UpgradeController : MonoBehaviour {
     /// </summary>
     private int CaculateAbility(int Damage, int Armor, int MaxHealth, float CritChance)
     {
-        int temp = (int)(Damage * 3 + Armor * 2 + MaxHealth + CritChance * Damage * 2f);
-        return temp;
+        return (int)(Damage * 3 + Armor * 2 + MaxHealth + CritChance * Damage * 2f);
     }
 	
 	public void ShowInfo()

@@ -57,11 +57,11 @@ namespace Tutorial
 
         private void GotHit()
         {
-            int randomMs0 = Random.Range(1, 101);
+            int critRoll = Random.Range(1, 101);
 
             // A crit deals double damage: alternativeDamage 10 takes 20 health, and the floating
             // text shows the doubled value too.
-            if (randomMs0 <= PlayerTutorial.critChance)
+            if (critRoll <= PlayerTutorial.critChance)
             {
                 currentHealth -= PlayerTutorial.alternativeDamage*2;
                 StartCoroutine(TextGenerator.textHealthGenerator.ShowTextDamagedEffect(trans.localPosition.x, yPosEffect,
