@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 7: each boss level plays to its end through the gameplay scene from data/.
+/// Each boss level plays to its end through the gameplay scene from data/.
 /// </summary>
 public class BossTests : GameTest
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 6: a level of scene 2, built by the example's scene builder from data/.
+/// A level of scene 2, built by the example's scene builder from data/.
 /// </summary>
 public class LevelTests : GameTest
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 3, 4, 5, 13, 15 and 16: home, select map, boosters, loading, help, back button, analytics.
+/// Home, select map, boosters, loading, help, back button, analytics.
 /// </summary>
 public class MenuTests : GameTest
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 8 to 11: skill system, suit upgrade, quests and rewards, lucky wheel.
+/// Skill system, suit upgrade, quests and rewards, lucky wheel.
 /// </summary>
 public class ProgressTests : GameTest
 {

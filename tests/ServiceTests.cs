@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 12, 14, 17, 18 and 19: shop, purchases, gift codes, rate prompt, anti-cheat, Facebook request, Loom.
+/// Shop, purchases, gift codes, rate prompt, anti-cheat, Facebook request, Loom.
 /// </summary>
 public class ServiceTests : GameTest
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 2: the tutorial, from its first step in scene 9 through the map, skill and wheel screens to the saved flag.
+/// The tutorial, from its first step in scene 9 through the map, skill and wheel screens to the saved flag.
 /// </summary>
 public class TutorialTests : GameTest
 {
